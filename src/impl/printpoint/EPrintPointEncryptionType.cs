@@ -1,0 +1,15 @@
+namespace org.pelravio.brividex.watchComm.impl.printpoint
+{
+    /// <summary>
+    /// The values are not in digit-count order (TwelveDigits is 2, TenDigits is 3), so sorting the
+    /// members would change the numbers.
+    /// </summary>
+    public enum EPrintPointEncryptionType
+    {
+        NoEncryption = 0,
+        EightDigits,
+        TwelveDigits,
+        TenDigits
+    }
+
+}
