@@ -5,6 +5,13 @@ namespace org.pelravio.brividex.watchComm.business {
     public enum BatteryLevel {
         Regular,
         Small,
-        VerySmall
+        VerySmall,
+        /// <summary>
+        /// Names of the levels as ImmediateStatusResponse reads them (wire 0, 1, 2): the same
+        /// values as Regular, Small and VerySmall.
+        /// </summary>
+        FULL = Regular,
+        INTERMEDIATE = Small,
+        LOW = VerySmall
     }
 }

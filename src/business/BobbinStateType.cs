@@ -8,6 +8,13 @@ namespace org.pelravio.brividex.watchComm.business {
         OK,
         LittlePaper,
         NoPaper,
-        VeryLittlePaper
+        VeryLittlePaper,
+        /// <summary>
+        /// Bobbin presence as ImmediateStatusResponse reads it (wire 0 out, 1 in, anything else
+        /// unknown). Kept apart from the paper levels above.
+        /// </summary>
+        Out,
+        In,
+        Unknown
     }
 }

@@ -5,6 +5,11 @@ namespace org.pelravio.brividex.watchComm.business {
     public enum CredentialListActionType
     {
         Include,
-        Exclude
+        Exclude,
+        /// <summary>
+        /// Same value as Include: the fingerprint message sends its template only for Update, and
+        /// WatchComm includes fingerprints with Include.
+        /// </summary>
+        Update = Include
     }
 }

@@ -11,7 +11,6 @@ using org.pelravio.brividex.watchComm.impl.minipoint;
 using org.pelravio.brividex.watchComm.impl.biopoint;
 using org.pelravio.brividex.watchComm.impl.modem;
 using org.pelravio.brividex.watchComm.impl.biolite;
-using org.pelravio.brividex.watchComm.impl.clock;
 using org.pelravio.brividex.watchComm.impl.printpointli;
 using org.pelravio.brividex.watchComm.impl;
 using org.pelravio.brividex.watchComm.impl.face;
@@ -2739,7 +2738,7 @@ namespace org.pelravio.brividex.watchComm.impl
                             // In client mode the socket is reopened and the inner loop ends, which
                             // spends one of the three retries on resending over the new
                             // connection.
-                            if (comm.OperationType == OperationTypeEnum.Client)
+                            if (comm.OperationType == OperationType.Client)
                             {
                                 if (comm.Connected)
                                 {
@@ -2770,7 +2769,7 @@ namespace org.pelravio.brividex.watchComm.impl
                         // PROCEDIMENTO COM O MODO CLIENTE QUE DEVE SER REPETIDO SEMPRE QUANDO ESSE ERRO ACONTECER
                         // Informa o indice 0 (mais generico), custando mais fechando e abrindo a conexão, mas se não fizer isso,
                         // não tem como controlar quem causou o erro, já que o equipamento não está enviando a resposta pra informar qual erro ocorreu
-                        if (comm.OperationType == OperationTypeEnum.Client)
+                        if (comm.OperationType == OperationType.Client)
                         {
                             // Any exception from Receive is handled the same way as a zero-byte
                             // read: reopen and retry in client mode, close and throw in server

@@ -500,7 +500,7 @@ namespace org.pelravio.brividex.watchComm.impl.face
             bool commandExecutedSuccessfully = false;
 
             commandExecutedSuccessfully = ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).DelUserFace(
-                this.watchAddress, employeeID.ToString(), 1);
+                this.watchAddress, employeeID.ToString(), 50);
             if (!commandExecutedSuccessfully)
                 throw new Exception("An unexpected error occurred.");
         }

@@ -9,7 +9,13 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
         NoEncryption = 0,
         EightDigits,
         TwelveDigits,
-        TenDigits
+        TenDigits,
+        /// <summary>
+        /// Same value as NoEncryption: Configuration asks for no keys when Off, and the message
+        /// sends zeros for them when None.
+        /// </summary>
+        Off = NoEncryption,
+        None = NoEncryption
     }
 
 }

@@ -7,6 +7,10 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
     {
         NotUse = 0,
         Micropoint,
-        Megapoint
+        Megapoint,
+        /// <summary>
+        /// Same value as NotUse: with B0 the digits number and code are not needed.
+        /// </summary>
+        B0 = NotUse
     }
 }

@@ -141,13 +141,13 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                 case MessageType.HandlesFingerPrint:
                     // The protocol type is passed because the fingerprint message class is shared
                     // with other device models.
-                    msg = new PrintPointFingerPrintMessage(WatchProtocolType.MiniPrint);
+                    msg = new PrintPointFingerPrintMessage(MessageType.HandlesFingerPrint);
                     break;
                 case MessageType.FingerPrintResponse:
                 case MessageType.GenericFingerPrintResponse:
                     // Both fingerprint responses use the same layout and are parsed from the
                     // received data.
-                    msg = new PrintPointFingerPrintMessage(data, WatchProtocolType.MiniPrint);
+                    msg = new PrintPointFingerPrintMessage(data, type);
                     break;
                 case MessageType.SendDisplayMessage:
                     msg = new PrintPointSendDisplayMessage_Message();
