@@ -43,8 +43,7 @@ namespace org.pelravio.brividex.watchComm.api
 		/// <summary>
 		/// Returns the encoder for the journey's class: impl.MonthlyJourneyWorking for a
 		/// business.MonthlyJourneyWorking, impl.PeriodicJourneyWorking for a
-		/// business.PeriodicJourneyWorking. A weekly journey has no encoder and throws
-		/// NotSupportedException.
+		/// business.PeriodicJourneyWorking, and impl.WeeklyJourneyWorking for a weekly one.
 		/// </summary>
 		public static AbstractJourneyWorking CreatJourneyWorking(business.JourneyWorking journeyWorking)
 		{
@@ -56,7 +55,7 @@ namespace org.pelravio.brividex.watchComm.api
 			{
 				return new impl.PeriodicJourneyWorking(journeyWorking);
 			}
-			throw new NotSupportedException("There is no encoder for a " + journeyWorking.TypeWorking + " journey working.");
+			return new impl.WeeklyJourneyWorking(journeyWorking);
 		}
 
 		#endregion

@@ -18,7 +18,7 @@ namespace zkemkeeper
         private const int OK = 0;
         /// <summary>Last error: no device connected.</summary>
         private const int NOT_CONNECTED = -2;
-        /// <summary>Last error: unknown argument value.</summary>
+        /// <summary>Last error: unknown argument value (a status item, or a finger index outside 0-9).</summary>
         private const int PARAMETER_ERROR = 4;
         /// <summary>Last error: the unlock password is invalid (INVALID_UNLOCK_PASSWORD in PrintPointLiProtocol).</summary>
         private const int INVALID_UNLOCK_PASSWORD = 103;
@@ -59,12 +59,12 @@ namespace zkemkeeper
 
         /// <summary>
         /// What one clock holds. A fresh clock has no users or logs, its time is the moment it was
-        /// made, and it carries its own firmware and MRP versions.
+        /// made, and it carries its own firmware and MRP versions and serial number.
         /// </summary>
         private class Device
         {
             internal const string FirmwareVersion = "Ver 6.60 (stand-in)";
-            internal const int FingerprintCapacity = 3000, UserCapacity = 3000, RecordCapacity = 100000;
+            internal const int FingerprintCapacity = 3000, UserCapacity = 5000, RecordCapacity = 100000;
 
             internal readonly List<User> Users = new List<User>();
             internal readonly Dictionary<(string, int), (int Flag, string Data)> Fingers = new Dictionary<(string, int), (int, string)>();
@@ -73,7 +73,7 @@ namespace zkemkeeper
             internal readonly List<RepRecord> Rep = new List<RepRecord>();
             internal int LastNsr;
             internal DateTime Time = DateTime.Now;
-            internal readonly Dictionary<string, string> Options = new Dictionary<string, string> { { "mrpversion", "Ver 1.0" } };
+            internal readonly Dictionary<string, string> Options = new Dictionary<string, string> { { "mrpversion", "Ver 1.0" }, { "~SerialNumber", "STANDIN0000001" } };
             internal readonly Dictionary<int, int> Info = new Dictionary<int, int>();
             internal int DaylightSupport;
             internal string DaylightBegin, DaylightEnd;
@@ -115,6 +115,7 @@ namespace zkemkeeper
             d.Log.Add(new Punch { Enroll = enrollNumber, VerifyMode = 1, InOutMode = 0, WorkCode = 0, Time = time });
             d.Rep.Add(new RepRecord { Nsr = ++d.LastNsr, Pis = pis, Time = time });
         }
+
 
         #endregion
 
@@ -183,6 +184,8 @@ namespace zkemkeeper
 
         private bool SetTemplate(string enroll, int finger, int flag, string data)
         {
+            if (device != null && (finger < 0 || finger > 9))
+                return Fail(PARAMETER_ERROR);
             return OnDevice(d =>
             {
                 d.Fingers[(enroll, finger)] = (flag, data);
@@ -324,6 +327,7 @@ namespace zkemkeeper
             });
         }
 
+
         public bool SetDeviceInfo(int dwMachineNumber, int dwInfo, int dwValue)
         {
             return OnDevice(d =>
@@ -332,6 +336,7 @@ namespace zkemkeeper
                 return true;
             });
         }
+
 
         public bool SetSysOption(int dwMachineNumber, string Option, string Value)
         {

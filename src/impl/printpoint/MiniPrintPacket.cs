@@ -139,9 +139,10 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                     msg = new PrintPointRepositioningMRPRecordsPointerMessage();
                     break;
                 case MessageType.HandlesFingerPrint:
-                    // The protocol type is passed because the fingerprint message class is shared
-                    // with other device models.
-                    msg = new PrintPointFingerPrintMessage(MessageType.HandlesFingerPrint);
+                case MessageType.HandlesFingerPrintGeneric:
+                    // The command is passed because the fingerprint message class lays out the
+                    // plain and the generic (block) command differently.
+                    msg = new PrintPointFingerPrintMessage(type);
                     break;
                 case MessageType.FingerPrintResponse:
                 case MessageType.GenericFingerPrintResponse:
