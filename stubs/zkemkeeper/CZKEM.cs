@@ -59,7 +59,7 @@ namespace zkemkeeper
 
         /// <summary>
         /// What one clock holds. A fresh clock has no users or logs, its time is the moment it was
-        /// made, and it carries its own firmware and MRP versions and serial number.
+        /// made, and it carries its own firmware and MRP versions.
         /// </summary>
         private class Device
         {
@@ -73,7 +73,7 @@ namespace zkemkeeper
             internal readonly List<RepRecord> Rep = new List<RepRecord>();
             internal int LastNsr;
             internal DateTime Time = DateTime.Now;
-            internal readonly Dictionary<string, string> Options = new Dictionary<string, string> { { "mrpversion", "Ver 1.0" }, { "~SerialNumber", "STANDIN0000001" } };
+            internal readonly Dictionary<string, string> Options = new Dictionary<string, string> { { "mrpversion", "Ver 1.0" } };
             internal readonly Dictionary<int, int> Info = new Dictionary<int, int>();
             internal int DaylightSupport;
             internal string DaylightBegin, DaylightEnd;

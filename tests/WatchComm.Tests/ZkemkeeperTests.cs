@@ -83,7 +83,8 @@ namespace WatchComm.Tests
 			[Fact]
 			public void InquirySerialNumberReadsTheDevice()
 			{
-				Assert.Equal("STANDIN0000001", watch.InquirySerialNumber());
+				device.SetSysOption(1, "~SerialNumber", "0123456789");
+				Assert.Equal("0123456789", watch.InquirySerialNumber());
 			}
 
 			[Fact]
@@ -157,10 +158,11 @@ namespace WatchComm.Tests
 			[Fact]
 			public void PrivateFunctionsRefuseWithoutTheKey()
 			{
+				device.SetSysOption(1, "~SerialNumber", "0123456789");
 				Assert.Throws<InvalidOperationException>(() => watch.Activation());
 				Assert.Throws<InvalidOperationException>(() => watch.SendSerialNumber("OTHER"));
 				Assert.Throws<InvalidOperationException>(() => watch.GetUnlockCode("1234"));
-				Assert.Equal("STANDIN0000001", Option("~SerialNumber"));
+				Assert.Equal("0123456789", Option("~SerialNumber"));
 			}
 
 			[Fact]
