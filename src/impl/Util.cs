@@ -21,12 +21,7 @@ namespace org.pelravio.brividex.watchComm.impl
         /// </summary>
         public static uint BCDtoInt32(byte[] bcd)
         {
-            uint value = 0;
-            foreach (byte b in bcd)
-            {
-                value = value * 100 + (uint)((b >> 4) * 10 + (b & 0x0F));
-            }
-            return value;
+            return (uint)BCDtoInt64(bcd);
         }
 
         /// <summary>
