@@ -28,11 +28,14 @@ class Program
 		{
 			watch.SetDateTimeAndDST(DateTime.Now, null, null);
 			Console.WriteLine("Date and time set.");
-			CardCollection cards = new CardCollection();
-			cards.Add(new Card { Code = "12345", Name = "MARIA DA SILVA" });
-			watch.setCardList(cards);
-			Console.WriteLine("Card sent.");
-			Console.WriteLine(watch.GetStatus());
+			if (model != WatchProtocolType.MiniPoint) // MiniPoint has no card list and no status reply
+			{
+				CardCollection cards = new CardCollection();
+				cards.Add(new Card { Code = "12345", Name = "MARIA DA SILVA" });
+				watch.setCardList(cards);
+				Console.WriteLine("Card sent.");
+				Console.WriteLine(watch.GetStatus());
+			}
 			foreach (AbstractPunchMessage punch in watch.CollectAll())
 			{
 				Console.WriteLine(punch);

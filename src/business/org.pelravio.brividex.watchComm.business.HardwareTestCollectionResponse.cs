@@ -109,92 +109,92 @@ namespace org.pelravio.brividex.watchComm.business
                     case EPrintPointHardwareTestDeviceType.Display:
                         param[0] = data[pointer++];
                         _displayTestResult = (EPrintPointHardwareTestResultType)org.pelravio.brividex.watchComm.impl.Util.BCDtoInt32(param);
-                        pointer -= (BCDDataLength);   /* Necessary when BCDDataLength > 1 */
+                        pointer--;   /* the whole result is stepped over below */
                         break;
                     case EPrintPointHardwareTestDeviceType.Keyboard:
                         param[0] = data[pointer++];
                         _keyBoardTestResult = (EPrintPointHardwareTestResultType)org.pelravio.brividex.watchComm.impl.Util.BCDtoInt32(param);
-                        pointer -= (BCDDataLength);   /* Necessary when BCDDataLength > 1 */
+                        pointer--;   /* the whole result is stepped over below */
                         break;
                     case EPrintPointHardwareTestDeviceType.USB1:
                         param[0] = data[pointer++];
                         _usb1TestResult = (EPrintPointHardwareTestResultType)org.pelravio.brividex.watchComm.impl.Util.BCDtoInt32(param);
-                        pointer -= (BCDDataLength);   /* Necessary when BCDDataLength > 1 */
+                        pointer--;   /* the whole result is stepped over below */
                         break;
                     case EPrintPointHardwareTestDeviceType.USB2:
                         param[0] = data[pointer++];
                         _usb2TestResult = (EPrintPointHardwareTestResultType)org.pelravio.brividex.watchComm.impl.Util.BCDtoInt32(param);
-                        pointer -= (BCDDataLength);   /* Necessary when BCDDataLength > 1 */
+                        pointer--;   /* the whole result is stepped over below */
                         break;
                     case EPrintPointHardwareTestDeviceType.Communication:
                         param[0] = data[pointer++];
                         _communicationTestResult = (EPrintPointHardwareTestResultType)org.pelravio.brividex.watchComm.impl.Util.BCDtoInt32(param);
-                        pointer -= (BCDDataLength);   /* Necessary when BCDDataLength > 1 */
+                        pointer--;   /* the whole result is stepped over below */
                         break;
                     case EPrintPointHardwareTestDeviceType.CabinetSensor:
                         param[0] = data[pointer++];
                         _cabinetSensorTestResult = (EPrintPointHardwareTestResultType)org.pelravio.brividex.watchComm.impl.Util.BCDtoInt32(param);
-                        pointer -= (BCDDataLength);   /* Necessary when BCDDataLength > 1 */
+                        pointer--;   /* the whole result is stepped over below */
                         break;
                     case EPrintPointHardwareTestDeviceType.EnergySensor:
                         param[0] = data[pointer++];
                         _energySensorTestResult = (EPrintPointHardwareTestResultType)org.pelravio.brividex.watchComm.impl.Util.BCDtoInt32(param);
-                        pointer -= (BCDDataLength);   /* Necessary when BCDDataLength > 1 */
+                        pointer--;   /* the whole result is stepped over below */
                         break;
                     case EPrintPointHardwareTestDeviceType.LittlePaperSensor:
                         param[0] = data[pointer++];
                         _littlePaperSensorTestResult = (EPrintPointHardwareTestResultType)org.pelravio.brividex.watchComm.impl.Util.BCDtoInt32(param);
-                        pointer -= (BCDDataLength);   /* Necessary when BCDDataLength > 1 */
+                        pointer--;   /* the whole result is stepped over below */
                         break;
                     case EPrintPointHardwareTestDeviceType.NopaperSensor:
                         param[0] = data[pointer++];
                         _noPaperSensorTestResult = (EPrintPointHardwareTestResultType)org.pelravio.brividex.watchComm.impl.Util.BCDtoInt32(param);
-                        pointer -= (BCDDataLength);   /* Necessary when BCDDataLength > 1 */
+                        pointer--;   /* the whole result is stepped over below */
                         break;
                     case EPrintPointHardwareTestDeviceType.CardReader:
                         param[0] = data[pointer++];
                         _cardReaderTestResult = (EPrintPointHardwareTestResultType)org.pelravio.brividex.watchComm.impl.Util.BCDtoInt32(param);
-                        pointer -= (BCDDataLength);   /* Necessary when BCDDataLength > 1 */
+                        pointer--;   /* the whole result is stepped over below */
                         break;
                     case EPrintPointHardwareTestDeviceType.MagneticReader:
                         param[0] = data[pointer++];
                         _magneticReaderTestResult = (EPrintPointHardwareTestResultType)org.pelravio.brividex.watchComm.impl.Util.BCDtoInt32(param);
-                        pointer -= (BCDDataLength);   /* Necessary when BCDDataLength > 1 */
+                        pointer--;   /* the whole result is stepped over below */
                         break;
                     case EPrintPointHardwareTestDeviceType.BiometricReader:
                         param[0] = data[pointer++];
                         _biometricReaderTestResult = (EPrintPointHardwareTestResultType)org.pelravio.brividex.watchComm.impl.Util.BCDtoInt32(param);
-                        pointer -= (BCDDataLength);   /* Necessary when BCDDataLength > 1 */
+                        pointer--;   /* the whole result is stepped over below */
                         break;
                     case EPrintPointHardwareTestDeviceType.MRP1Memory:
                         param[0] = data[pointer++];
                         _mrp1MemoryTestResult = (EPrintPointHardwareTestResultType)org.pelravio.brividex.watchComm.impl.Util.BCDtoInt32(param);
-                        pointer -= (BCDDataLength);   /* Necessary when BCDDataLength > 1 */
+                        pointer--;   /* the whole result is stepped over below */
                         break;
                     case EPrintPointHardwareTestDeviceType.MRP2Memory:
                         param[0] = data[pointer++];
                         _mrp2MemoryTestResult = (EPrintPointHardwareTestResultType)org.pelravio.brividex.watchComm.impl.Util.BCDtoInt32(param);
-                        pointer -= (BCDDataLength);   /* Necessary when BCDDataLength > 1 */
+                        pointer--;   /* the whole result is stepped over below */
                         break;
                     case EPrintPointHardwareTestDeviceType.FRAMMemory:
                         param[0] = data[pointer++];
                         _framMemoryTestResult = (EPrintPointHardwareTestResultType)org.pelravio.brividex.watchComm.impl.Util.BCDtoInt32(param);
-                        pointer -= (BCDDataLength);   /* Necessary when BCDDataLength > 1 */
+                        pointer--;   /* the whole result is stepped over below */
                         break;
                     case EPrintPointHardwareTestDeviceType.Flash1Memory:
                         param[0] = data[pointer++];
                         _flash1MemoryTestResult = (EPrintPointHardwareTestResultType)org.pelravio.brividex.watchComm.impl.Util.BCDtoInt32(param);
-                        pointer -= (BCDDataLength);   /* Necessary when BCDDataLength > 1 */
+                        pointer--;   /* the whole result is stepped over below */
                         break;
                     case EPrintPointHardwareTestDeviceType.Flash2Memory:
                         param[0] = data[pointer++];
                         _flash2MemoryTestResult = (EPrintPointHardwareTestResultType)org.pelravio.brividex.watchComm.impl.Util.BCDtoInt32(param);
-                        pointer -= (BCDDataLength);   /* Necessary when BCDDataLength > 1 */
+                        pointer--;   /* the whole result is stepped over below */
                         break;
                     case EPrintPointHardwareTestDeviceType.SDCardMemory:
                         param[0] = data[pointer++];
                         _sdCardMemoryTestResult = (EPrintPointHardwareTestResultType)org.pelravio.brividex.watchComm.impl.Util.BCDtoInt32(param);
-                        pointer -= (BCDDataLength);   /* Necessary when BCDDataLength > 1 */
+                        pointer--;   /* the whole result is stepped over below */
                         break;
                     default:
                         break;

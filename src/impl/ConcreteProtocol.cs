@@ -2824,18 +2824,9 @@ namespace org.pelravio.brividex.watchComm.impl
                     }
                     else
                     {
-                        // Later chunks are appended to the bytes still left in total. For
-                        // non-PrintPoint packets only bytesRead bytes are added; for PrintPoint
-                        // the whole receive buffer is added, trailing unused bytes included.
-                        byte[] fullArray;
-                        if (sendPacket == null || !typeof(PrintPointPacket).Equals(sendPacket.GetType()))
-                        {
-                            fullArray = new byte[total.Length + bytesRead];
-                        }
-                        else
-                        {
-                            fullArray = new byte[total.Length + recive.Length];
-                        }
+                        // Later chunks are appended to the bytes still left in total: only the
+                        // bytesRead bytes read, never the unused tail of the receive buffer.
+                        byte[] fullArray = new byte[total.Length + bytesRead];
                         int auxCounter1 = 0, auxTotalCounter = 0, auxReciveCounter = 0;
                         // Example: total holds 10 bytes and 6 new bytes arrive on a non-PrintPoint
                         // link, so fullArray has 16 bytes, indexes 0 to 9 copied from total and 10

@@ -7,7 +7,7 @@ namespace org.pelravio.brividex.watchComm.impl
     /// <summary>
     /// One card of the card list: the code as 20 BCD digits in 10 bytes (high byte first, as
     /// GenericRemoveItemCardList sends it), the six access counters, the way, the password as 6
-    /// BCD digits in 3 bytes and the master flag (1 or 0); 21 bytes.
+    /// BCD digits in 3 bytes and the master level (Card.MasterCard: 2 or 0); 21 bytes.
     /// </summary>
     internal class GenericCardList : AbstractCardList
     {
@@ -30,7 +30,7 @@ namespace org.pelravio.brividex.watchComm.impl
 
             byte[] password = Util.DataToBCD(Card.PassWord.ToString().PadLeft(6, '0'));
             Array.Copy(password, 0, data, 17, 3);
-            data[20] = (byte)(Card.IsMaster ? 1 : 0);
+            data[20] = (byte)Card.MasterCard;
 
             return data;
         }

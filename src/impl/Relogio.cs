@@ -31,9 +31,7 @@ namespace org.pelravio.brividex.watchComm.impl
 				throw new Exception("Endereço inválido. Endereço menor que 5 dígitos");
 			}
 
-			// The first connection is reused on later calls, so the ip and id of later calls are
-			// ignored once connected.
-			if (this.m_WatchComm == null)
+			// Each call connects to the clock that its own ip and id name.
 			{
 				try
 				{
@@ -82,6 +80,7 @@ namespace org.pelravio.brividex.watchComm.impl
 					ccCardList.Add(ccCard);
 				}
 			}
+			oSr.Close();
 			// With no cards read the clock is never contacted, so its stored cards are not
 			// cleared.
 			if (ccCardList.Count() > 0)
@@ -191,6 +190,7 @@ namespace org.pelravio.brividex.watchComm.impl
 		/// </summary>
 		public bool coletaPorIP(string ip, string path, string name, string id)
 		{
+			id = id.Trim();
 			Conect(id, ip);
 			try
 			{

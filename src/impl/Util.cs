@@ -94,13 +94,20 @@ namespace org.pelravio.brividex.watchComm.impl
 
         /// <summary>
         /// Returns the first frame (byte[]) of the list whose byte at offset equals value, or null
-        /// when none does. The protocols pass the offset of the function byte.
+        /// when none does. The protocols pass the offset of the function byte in the unescaped
+        /// frame; the frames are still escaped, so an escape pair (0x10 and the byte after it)
+        /// before that byte counts as one.
         /// </summary>
         public static byte[] FindByteIntoList(ArrayList list, byte value, int offset)
         {
             foreach (byte[] frame in list)
             {
-                if (frame.Length > offset && frame[offset] == value)
+                int index = 0;
+                for (int i = 0; i < offset && index < frame.Length; i++)
+                {
+                    index += frame[index] == 0x10 ? 2 : 1;
+                }
+                if (index < frame.Length && frame[index] == value)
                 {
                     return frame;
                 }

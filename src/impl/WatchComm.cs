@@ -4042,9 +4042,10 @@ namespace org.pelravio.brividex.watchComm.impl {
 		/// You must add new items to the employee list if you want to send the employee to the clock
 		/// </summary>
 		public void ClearEmployeeList() {
-			// Only the pending PrintPoint employee queue is reset. The PrintPoint Li and Face
-			// queues are left as they were.
+			// The pending PrintPoint, PrintPoint Li and Face employee queues are all reset.
 			this.printPointCardQueue = new Queue<org.pelravio.brividex.watchComm.business.PrintPointEmployee>();
+			this.printPointLiCardQueue = new Queue<PrintPointLiEmployee>();
+			this.faceCardQueue = new Queue<FaceEmployee>();
 		}
 
 

@@ -15,10 +15,11 @@ using org.pelravio.brividex.watchComm.impl;
 namespace StandInClock
 {
 	/// <summary>
-	/// A request as the clock got it: its type and its payload bytes.
+	/// A request as the clock got it: the address it was sent to, its type and its payload bytes.
 	/// </summary>
 	public class ClockRequest
 	{
+		public int Address;
 		public MessageType Type;
 		public byte[] Payload;
 	}
@@ -56,6 +57,13 @@ namespace StandInClock
 		private byte pushTimeStamp = 0x80;
 
 		public event Action<ClockRequest> RequestReceived;
+
+		/// <summary>
+		/// Sizes of the first writes of each reply, 400 ms apart (longer than the library's 250 ms
+		/// pause between reads, so each one is read alone); the rest goes in a last write.
+		/// Empty: each reply goes in one write.
+		/// </summary>
+		public int[] WriteParts = new int[0];
 
 		/// <summary>
 		/// Listens on 127.0.0.1 at the port given, or at a free one for 0.
@@ -175,6 +183,7 @@ namespace StandInClock
 		{
 			using (client)
 			{
+				client.NoDelay = true;
 				NetworkStream stream = client.GetStream();
 				List<byte> buffer = new List<byte>();
 				byte[] chunk = new byte[4096];
@@ -268,7 +277,9 @@ namespace StandInClock
 				payloadAt = lengthAt + 2;
 			}
 			List<MessageType> types = codes.ContainsKey(code) ? codes[code] : new List<MessageType> { MessageType.Null };
-			ClockRequest request = new ClockRequest { Type = types[0], Payload = frame.Skip(payloadAt).Take(length).ToArray() };
+			// The BioPoint family sends its address after the start byte; the others have none here.
+			int address = start != 0xFE ? 0 : functionOffset == 3 ? (frame[1] << 8) + frame[2] : frame[1];
+			ClockRequest request = new ClockRequest { Address = address, Type = types[0], Payload = frame.Skip(payloadAt).Take(length).ToArray() };
 			lock (requests)
 			{
 				requests.Add(request);
@@ -295,7 +306,10 @@ namespace StandInClock
 					}
 				}
 			}
-			Send(stream, NewPacket(types[0]), reply.Key, reply.Value, timeStamp);
+			// Answers from the address it was asked on, as the clock at that address does.
+			AbstractPacket packet = NewPacket(types[0]);
+			packet.WatchAddress = address;
+			Send(stream, packet, reply.Key, reply.Value, timeStamp);
 		}
 
 		private void PushNext(NetworkStream stream)
@@ -317,7 +331,7 @@ namespace StandInClock
 		}
 
 		/// <summary>
-		/// Frames a reply with the library's packet of the request, in one write.
+		/// Frames a reply with the library's packet of the request, in one write or in WriteParts.
 		/// </summary>
 		private void Send(NetworkStream stream, AbstractPacket packet, MessageType function, byte[] payload, byte timeStamp)
 		{
@@ -325,7 +339,15 @@ namespace StandInClock
 			packet.Data = new RawMessage(payload);
 			packet.TimeStamp = timeStamp;
 			byte[] bytes = packet.GetPacket();
-			stream.Write(bytes, 0, bytes.Length);
+			int at = 0;
+			foreach (int part in WriteParts)
+			{
+				int size = Math.Min(part, bytes.Length - at);
+				stream.Write(bytes, at, size);
+				at += size;
+				Thread.Sleep(400);
+			}
+			stream.Write(bytes, at, bytes.Length - at);
 		}
 	}
 }

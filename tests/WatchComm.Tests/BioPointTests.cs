@@ -19,10 +19,10 @@ namespace WatchComm.Tests
 	{
 		Clock clock;
 
-		Watch Connect(WatchProtocolType model)
+		Watch Connect(WatchProtocolType model, int address = 1)
 		{
 			clock = new Clock(model, 0);
-			return new Watch(model, new TCPComm("127.0.0.1", clock.Port), 1, "01.00");
+			return new Watch(model, new TCPComm("127.0.0.1", clock.Port), address, "01.00");
 		}
 
 		public void Dispose()
@@ -67,6 +67,17 @@ namespace WatchComm.Tests
 			watch.SetDateTimeAndDST(new DateTime(2025, 3, 5, 8, 7, 6), new DateTime(2025, 10, 19), new DateTime(2026, 2, 15));
 
 			Assert.Equal(Bytes(0x05, 0x03, 0x25, 0, 0x08, 0x07, 0x06, 0x19, 0x10, 0x15, 0x02), Assert.Single(Sent(MessageType.SetDateAndDST)));
+		}
+
+		[Fact]
+		public void ClockAtAnEscapedAddressIsAnswered()
+		{
+			// Address 16 (0x10) goes out escaped as 10 40, which moves the function byte along.
+			var watch = Connect(WatchProtocolType.MicroPoint, 16);
+
+			watch.SetDateTimeAndDST(new DateTime(2025, 3, 5, 8, 7, 6), null, null);
+
+			Assert.Equal(16, Assert.Single(clock.Requests).Address);
 		}
 
 		[Fact]
@@ -184,7 +195,7 @@ namespace WatchComm.Tests
 			var cards = new CardCollection();
 			cards.Add(new Card
 			{
-				Code = "1234", Name = "João", Document = "77", Way = 1, PassWord = 4321,
+				Code = "1234", Name = "João", Document = "77", Way = 1, PassWord = 4321, MasterCard = TypeMasterCard.Master,
 				CounterAccess = new Card.TypeCounter_Access { Counter_Access1 = 9, Counter_Access2 = 9, Counter_Access3 = 9, Counter_Access4 = 9, Counter_Access5 = 9, Counter_Access6 = 9 },
 			});
 
@@ -192,7 +203,7 @@ namespace WatchComm.Tests
 			watch.RemoveItemCardList(1234);
 
 			Assert.Equal(new[] { MessageType.CardList, MessageType.ProgrammPrinterTicket, MessageType.RemoveItemCardList }, clock.Requests.Select(r => r.Type).ToArray());
-			Assert.Equal(Bytes(Card1234, 9, 9, 9, 9, 9, 9, 1, 0x00, 0x43, 0x21, 0), clock.Requests[0].Payload);
+			Assert.Equal(Bytes(Card1234, 9, 9, 9, 9, 9, 9, 1, 0x00, 0x43, 0x21, 2), clock.Requests[0].Payload);
 			Assert.Equal(Bytes(Card1234, "Joao".PadRight(20), "77".PadRight(20)), clock.Requests[1].Payload);
 			Assert.Equal(Card1234, clock.Requests[2].Payload);
 		}

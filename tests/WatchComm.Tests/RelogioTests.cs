@@ -52,6 +52,11 @@ namespace WatchComm.Tests
 			Assert.Equal(new byte[] { 1 }, requests[0].Payload);
 			Assert.Equal(new byte[] { 0, 0, 0, 0, 0, 0, 0, 0, 0x01, 0x23, 9, 9, 9, 9, 9, 9, 1, 0, 0, 0, 0 }, requests[1].Payload);
 			Assert.Equal(new byte[] { 0x45, 0x67 }, requests[2].Payload.Skip(8).Take(2));
+
+			// The file was closed after reading, so the caller can write the next list.
+			Write("cards.txt", "c,1,z,89");
+			relogio.setListaBrancaPorIP(dir, "cards.txt", "127.0.0.1", "01001");
+			Assert.Equal(new byte[] { 0x00, 0x89 }, clock.Requests.Last().Payload.Skip(8).Take(2));
 		}
 
 		[Fact]
@@ -77,11 +82,13 @@ namespace WatchComm.Tests
 		}
 
 		[Fact]
-		public void SetDataHoraSendsTheDateWithoutDST()
+		public void SetDataHoraSendsTheDateWithoutDSTToEachCallsClock()
 		{
-			relogio.setDataHora("127.0.0.1", "2025-03-15 18:42:06", "01001");
+			relogio.setDataHora("127.0.0.1", "2025-03-15 18:42:06", "07123");
+			relogio.setDataHora("127.0.0.1", "2025-03-15 18:42:06", "09456");
 
-			ClockRequest request = Assert.Single(clock.Requests);
+			Assert.Equal(new[] { 7, 9 }, clock.Requests.Select(r => r.Address).ToArray());
+			ClockRequest request = clock.Requests[0];
 			Assert.Equal(MessageType.SetDateAndDST, request.Type);
 			Assert.Equal(new byte[] { 0x15, 0x03, 0x25, 0, 0x18, 0x42, 0x06, 0, 0, 0, 0 }, request.Payload);
 		}
@@ -100,9 +107,9 @@ namespace WatchComm.Tests
 			clock.Push(MessageType.Punch, 0x34, 0x12, 0, 0, 0, 0, 0, 0, 0x15, 0x03, 0x24, 0x18, 0x42, 0);
 			clock.Push(MessageType.Punch, 0x78, 0x56, 0, 0, 0, 0, 0, 0, 0x01, 0x12, 0x23, 0x07, 0x05, 0);
 
-			relogio.coletaPorIP("127.0.0.1", dir, "punches.txt", "01001");
+			relogio.coletaPorIP("127.0.0.1", dir, "punches.txt", " 07123 ");
 
-			Assert.Equal(new[] { "old", "0,000000001234,240315,18,42,01,001", "0,000000005678,231201,07,05,01,001" }, Read("punches.txt"));
+			Assert.Equal(new[] { "old", "0,000000001234,240315,18,42,07,123", "0,000000005678,231201,07,05,07,123" }, Read("punches.txt"));
 		}
 
 		[Fact]

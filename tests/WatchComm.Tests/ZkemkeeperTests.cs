@@ -106,6 +106,8 @@ namespace WatchComm.Tests
 			[Fact]
 			public void EmployeesAreIncludedReadAndExcluded()
 			{
+				watch.AddEmployee(10, "10203040506", "", "", "Cleared", "", false);
+				watch.ClearEmployeeList();
 				watch.AddEmployee(11, "012345678901", "11122233344", "4455", "Ana", "12", true);
 				watch.AddEmployee(12, "10987654321", "", "", "Bia", "", false);
 				watch.IncludeEmployeesList();
@@ -218,6 +220,8 @@ namespace WatchComm.Tests
 			[Fact]
 			public void EmployeesAreIncludedReadAndExcluded()
 			{
+				watch.AddEmployee(30, "", "Cleared", "", false);
+				watch.ClearEmployeeList();
 				watch.AddEmployee(31, "4455", "Ana", "12", true);
 				watch.AddEmployee(32, "", "Bia", "", false);
 				watch.IncludeEmployeesList();

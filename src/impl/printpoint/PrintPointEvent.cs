@@ -33,8 +33,8 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
             int day, month, year, hour, minute, second;
             day = int.Parse(Util.BCDtoInt32(new byte[] { data[index++] }).ToString());
             month = int.Parse(Util.BCDtoInt32(new byte[] { data[index++] }).ToString());
-            // The year is taken as 20xx, so a BCD 25 becomes 2025; one-digit years become 200x.
-            year = int.Parse("20" + Util.BCDtoInt32(new byte[] { data[index++] }).ToString());
+            // The year is 2000 plus the BCD value, so a BCD 25 becomes 2025 and a BCD 05 becomes 2005.
+            year = 2000 + (int)Util.BCDtoInt32(new byte[] { data[index++] });
             hour = int.Parse(Util.BCDtoInt32(new byte[] { data[index++] }).ToString());
             minute = int.Parse(Util.BCDtoInt32(new byte[] { data[index++] }).ToString());
             second = int.Parse(Util.BCDtoInt32(new byte[] { data[index++] }).ToString());
