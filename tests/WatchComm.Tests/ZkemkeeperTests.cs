@@ -331,6 +331,21 @@ namespace WatchComm.Tests
 			}
 
 			[Fact]
+			public void GetCardReadsTheUsersBack()
+			{
+				var cards = new CardCollection();
+				cards.Add(new Card { Code = "501", Name = "Hugo", MasterCard = TypeMasterCard.Master });
+				cards.Add(new Card { Code = "502", Name = "Iris", MasterCard = TypeMasterCard.Funcionario });
+				watch.setCardList(cards);
+
+				watch.Protocol.Comm.Open();
+				var read = watch.Protocol.getCard().Cast<Card>().Select(c => (c.Code, c.Name, c.IsMaster)).OrderBy(c => c.Code);
+				watch.Protocol.Comm.Close();
+
+				Assert.Equal(new[] { ("501", "Hugo", true), ("502", "Iris", false) }, read);
+			}
+
+			[Fact]
 			public void ActivationDisablesAndEnablesTheDevice()
 			{
 				watch.Activation(false, false);

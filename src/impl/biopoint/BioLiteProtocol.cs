@@ -393,7 +393,8 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
 
  	                MyCard.Code = Convert.ToString(pwd);
                     MyCard.Name = name;
-                    MyCard.IsMaster = Convert.ToBoolean(Privil = Convert.ToInt32(TypeMasterCard.Master));
+                    MyCard.IsMaster = Privil == Convert.ToInt32(TypeMasterCard.Master);
+                    CardCollection.Add(MyCard);
 
                     SSR = ((IZKEM)this.comm.ZkemkeeperObject).GetAllUserInfo(this.watchAddress, ref pwd, ref name, ref empty, ref Privil, ref enabled);
                 }
