@@ -153,7 +153,7 @@ namespace org.pelravio.brividex.watchComm.api
 	
 		public override string ToString()
 		{
-			return this.GetPacket().ToString();	
+			return BitConverter.ToString(this.GetPacket());	
 		}
 
 
@@ -173,7 +173,7 @@ namespace org.pelravio.brividex.watchComm.api
 
 		public virtual bool isPacketValid()
 		{
-			if (data == null && data.GetData() != null)
+			if (data == null || data.GetData() == null)
 			{
 				return false;
 			}			

@@ -65,10 +65,7 @@ namespace org.pelravio.brividex.watchComm.business
             switch (_ConfigurationType)
             {
                 case EConfigurationType.DST:
-                    // A null Field1 throws NullReferenceException here instead of
-                    // ArgumentException; the same holds in the other cases that call
-                    // _Field1.GetType() without a null check.
-                    if (!typeof(DateTime).Equals(_Field1.GetType()))
+                    if (_Field1 == null || !typeof(DateTime).Equals(_Field1.GetType()))
                         throw new ArgumentException("Field1 requires the DateTime Type.");
                     else if (_Field2 == null || !typeof(DateTime).Equals(_Field2.GetType()))
                         throw new ArgumentException("Field2 requires the DateTime Type.");
@@ -90,7 +87,7 @@ namespace org.pelravio.brividex.watchComm.business
                 case EConfigurationType.CardEnabled:
                 case EConfigurationType.KeyBoardEnabled:
                 case EConfigurationType.IdentificationEnabled:
-                    if (!typeof(Boolean).Equals(_Field1.GetType()))
+                    if (_Field1 == null || !typeof(Boolean).Equals(_Field1.GetType()))
                         throw new ArgumentException("Field1 requires the Boolean Type.");
                     break;
 
@@ -105,7 +102,7 @@ namespace org.pelravio.brividex.watchComm.business
                 case EConfigurationType.FormatWiegand37Bits:
                 case EConfigurationType.FormatEan13:
                 case EConfigurationType.FormatWiegand34Bits:
-                    if (!typeof(String).Equals(_Field1.GetType()))
+                    if (_Field1 == null || !typeof(String).Equals(_Field1.GetType()))
                         throw new ArgumentException("Field1 requires the String Type.");
                     break;
 
@@ -127,12 +124,12 @@ namespace org.pelravio.brividex.watchComm.business
                 case EConfigurationType.SmartCardBlock:
                 case EConfigurationType.SmartCardOffSet:
                 case EConfigurationType.SmartCardDigitsNumber:
-                    if (!typeof(Int16).Equals(_Field1.GetType()))
+                    if (_Field1 == null || !typeof(Int16).Equals(_Field1.GetType()))
                         throw new ArgumentException("Field1 requires the Int16 Type.");
                     break;
 
                 case EConfigurationType.SmartCardEncryptedKey:
-                    if (!typeof(String).Equals(_Field1.GetType()))
+                    if (_Field1 == null || !typeof(String).Equals(_Field1.GetType()))
                         throw new ArgumentException("Field1 requires the String Type.");
                     break;
 

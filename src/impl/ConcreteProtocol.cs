@@ -3075,7 +3075,8 @@ namespace org.pelravio.brividex.watchComm.impl
             }
 
             // Caso tenha enviado e tentado varias vezes, verifica se o último pacote encontrado é valido ou não.
-            if (packetReceived == null)
+            // A reply whose timestamp names another request is no answer to this one.
+            if (packetReceived == null || !LastTimestamp.Equals(packetReceived.TimeStamp))
             {
                 throw new System.TimeoutException();
             }
@@ -3088,10 +3089,13 @@ namespace org.pelravio.brividex.watchComm.impl
 
         /// <summary>
         /// Runs on a thread-pool thread. It only stops the processing timer and raises the exit
-        /// flag, which SendReceiveData checks when the next reply is handled.
+        /// flag, which SendReceiveData checks when the next reply is handled. A timer that
+        /// SendReceiveData has already dropped does nothing.
         /// </summary>
         private void _exitFinishedProcessingTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
+            if (sender != _exitFinishedProcessingTimer)
+                return;
             Console.WriteLine("Entrou Timer processando: " + DateTime.Now.ToLongTimeString() + ":" + DateTime.Now.Millisecond);
             _exitFinishedProcessingTimer.Stop();
             _exitFinishedProcessingTimer.Dispose();
@@ -3105,6 +3109,8 @@ namespace org.pelravio.brividex.watchComm.impl
         /// </summary>
         private void _exitEquipmentUnavailableTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
+            if (sender != _exitEquipmentUnavailableTimer)
+                return;
             Console.WriteLine("Entrou Timer ocupado: " + DateTime.Now.ToLongTimeString() + ":" + DateTime.Now.Millisecond);
             _exitEquipmentUnavailableTimer.Stop();
             _exitEquipmentUnavailableTimer.Dispose();

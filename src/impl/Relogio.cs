@@ -114,44 +114,49 @@ namespace org.pelravio.brividex.watchComm.impl
 			oSw.WriteLine("1BRIVEVAN V. 2.00");
 			oSw.Flush();
 
-			int id = 0;
-			while (oSr.Peek() >= 0)
+			int? id = null;
+			try
 			{
-				strLinha = oSr.ReadLine();
-				if (strLinha.IndexOf(Convert.ToChar(",")) > -1)
+				while (oSr.Peek() >= 0)
 				{
-					String[] words = new String[4];
-					words = strLinha.Split(Convert.ToChar(","));
-
-					lineOut = "";
-					// Group lines are written only when the second field changes, so input must be
-					// ordered by it for each group to appear once.
-					if (id != Convert.ToInt32(words[1]))
+					strLinha = oSr.ReadLine();
+					if (strLinha.IndexOf(Convert.ToChar(",")) > -1)
 					{
-						id = Convert.ToInt32(words[1]);
-						lineOut = "2" + words[1].PadLeft(4, Convert.ToChar("0")) + Environment.NewLine;
-						lineOut += "3" + Environment.NewLine;
+						String[] words = new String[4];
+						words = strLinha.Split(Convert.ToChar(","));
+
+						lineOut = "";
+						// Group lines are written only when the second field changes, so input must be
+						// ordered by it for each group to appear once.
+						if (id != Convert.ToInt32(words[1]))
+						{
+							id = Convert.ToInt32(words[1]);
+							lineOut = "2" + words[1].PadLeft(4, Convert.ToChar("0")) + Environment.NewLine;
+							lineOut += "3" + Environment.NewLine;
+						}
+
+						// Each card line is "4", the 20-digit code, then fixed fields, 39 characters
+						// in all.
+						lineOut += "4";
+						lineOut += words[3].PadLeft(20, Convert.ToChar("0"));
+						lineOut += "0000";
+						lineOut += "00";
+						lineOut += "1";
+						lineOut += "999999";
+						lineOut += "459509";
+
+						oSw.WriteLine(lineOut);
+						oSw.Flush();
 					}
-
-					// Each card line is "4", the 20-digit code, then fixed fields, 39 characters
-					// in all.
-					lineOut += "4";
-					lineOut += words[3].PadLeft(20, Convert.ToChar("0"));
-					lineOut += "0000";
-					lineOut += "00";
-					lineOut += "1";
-					lineOut += "999999";
-					lineOut += "459509";
-
-					oSw.WriteLine(lineOut);
-					oSw.Flush();
 				}
 			}
-
-			oSr.Close();
-			oSr.Close();
-			oSw.Close();
-			oSw.Dispose();
+			finally
+			{
+				oSr.Close();
+				oSr.Close();
+				oSw.Close();
+				oSw.Dispose();
+			}
 
 			return true;
 		}

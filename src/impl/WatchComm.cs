@@ -42,10 +42,10 @@ namespace org.pelravio.brividex.watchComm.impl {
 		/// the queue.
 		/// </summary>
 		private Queue<org.pelravio.brividex.watchComm.business.Master> printPointMasterQueue = null;
-		private Queue<Credential> printPointCredentialQueue = null;
-		private Queue<PrintPointEmployee> printPointCardQueue = null;
-		private Queue<PrintPointLiEmployee> printPointLiCardQueue = null;
-		private Queue<FaceEmployee> faceCardQueue = null;
+		private Queue<Credential> printPointCredentialQueue = new Queue<Credential>();
+		private Queue<PrintPointEmployee> printPointCardQueue = new Queue<PrintPointEmployee>();
+		private Queue<PrintPointLiEmployee> printPointLiCardQueue = new Queue<PrintPointLiEmployee>();
+		private Queue<FaceEmployee> faceCardQueue = new Queue<FaceEmployee>();
 		private string privateFunctionsAccessKey = null;
 		/// <summary>
 		/// Every public operation goes through this protocol. It is null only when the
@@ -2138,8 +2138,7 @@ namespace org.pelravio.brividex.watchComm.impl {
 				protocol.Comm.SetTimeOut(generalTimeout);
 
 				// The queue is chosen by protocol type. Face sends the Face queue, and any other
-				// type sends the PrintPoint Li queue. That queue is null if nothing was ever added
-				// to it.
+				// type sends the PrintPoint Li queue.
 				if(protocol.Type == WatchProtocolType.Face) {
 					protocol.HandlesCardList(EmployeeListActionType.Include, faceCardQueue);	
 				} else {
@@ -2961,7 +2960,7 @@ namespace org.pelravio.brividex.watchComm.impl {
 				if(connectionType == WatchConnectionType.DisconnectedMode) {
 					protocol.Comm.Open();				
 				}
-				protocol.Comm.SetTimeOut(generalTimeout);
+				protocol.Comm.SetTimeOut(collectTimeout);
 
 				return this.protocol.InquiryMRPRecords(startNSR, ref errorOccurredInProcess);
 			}finally {
@@ -3368,6 +3367,7 @@ namespace org.pelravio.brividex.watchComm.impl {
 					protocol.HandlesCardList(EmployeeListActionType.Exclude, printPointLiCardQueue);
 				}
 			}finally {
+				protocol.employeesListTransmissionProgress -= employeeEventHanlder;
 				if(connectionType == WatchConnectionType.DisconnectedMode) {
 					protocol.Comm.Close();				
 				}
@@ -3410,6 +3410,7 @@ namespace org.pelravio.brividex.watchComm.impl {
 				protocol.employeesListTransmissionProgress -= employeeEventHanlder;
 				protocol.HandlesCardListWithCostCenter(EmployeeListActionType.Exclude, printPointCardQueue);
 			}finally {
+				protocol.employeesListTransmissionProgress -= employeeEventHanlder;
 				if(connectionType == WatchConnectionType.DisconnectedMode) {
 					protocol.Comm.Close();				
 				}

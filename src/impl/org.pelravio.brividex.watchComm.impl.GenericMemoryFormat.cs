@@ -130,7 +130,7 @@ namespace org.pelravio.brividex.watchComm.impl
             DadosOut[cont++] = (byte)(_memoryFormat.HasWork ? 1 : 0);
             DadosOut[cont++] = (byte)(_memoryFormat.HasMessage ? 1 : 0);
             DadosOut[cont++] = (byte)(_memoryFormat.HasWay ? 1 : 0);
-            DadosOut[cont++] = _memoryFormat.CounterAccess; 
+            DadosOut[cont++] = Util.Int64ToBCD(_memoryFormat.CounterAccess)[0]; 
             DadosOut[cont++] = (byte)(_memoryFormat.HasPassword? 1 : 0);
 
             valor = null;

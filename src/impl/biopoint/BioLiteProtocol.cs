@@ -120,6 +120,9 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
                          dstEnd.Value.Minute.ToString("00");
 
                 isGo = ((IZKEM)this.comm.ZkemkeeperObject).SetDaylight(watchAddress, 1, _begin, _end);
+
+                if (!isGo)
+                    throw new InvalidOperationException("Watch has returned an Invalid Message response for this attempt");
             }
         }
 
@@ -237,7 +240,8 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
         /// </summary>
         public override void ClearProgramming(TypeClearProgramming ClearProgramming)
         {
-            ((IZKEM)this.comm.ZkemkeeperObject).ClearKeeperData(this.watchAddress);
+            if (!((IZKEM)this.comm.ZkemkeeperObject).ClearKeeperData(this.watchAddress))
+                throw new InvalidOperationException("Watch has returned an Invalid Message response for this attempt");
         }
 
         public override void setHoliday(byte day, byte month)

@@ -99,10 +99,6 @@ namespace org.pelravio.brividex.watchComm.impl.face
                 throw new Exception("An unexpected error occurred.");
         }
 
-        /// <summary>
-        /// The combined result is computed but never checked, so this method never throws on a
-        /// device failure.
-        /// </summary>
         public override void RemoveDST()
         {
             bool commandExecutedSuccessfully = false;
@@ -113,6 +109,9 @@ namespace org.pelravio.brividex.watchComm.impl.face
 
             commandExecutedSuccessfully &=
                 ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).RefreshOptions(this.watchAddress);
+
+            if (!commandExecutedSuccessfully)
+                throw new Exception("An unexpected error occurred.");
         }
 
         /// <summary>
@@ -409,8 +408,15 @@ namespace org.pelravio.brividex.watchComm.impl.face
 
 
             string enrollNumber = "";
+            int err = 0;
 
-            ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).ReadGeneralLogData(this.watchAddress);
+            // A failed read with no error code is an empty log; any other failure is raised.
+            if (!((zkemkeeper.IZKEM)comm.ZkemkeeperObject).ReadGeneralLogData(this.watchAddress))
+            {
+                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetLastError(ref err);
+                if (err != 0)
+                    throw new Exception("An unexpected error occurred.");
+            }
 
             while (((zkemkeeper.IZKEM)comm.ZkemkeeperObject).SSR_GetGeneralLogData(this.watchAddress,
                 out enrollNumber,
@@ -466,17 +472,22 @@ namespace org.pelravio.brividex.watchComm.impl.face
 
 
         /// <summary>
-        /// The result of GetUserFaceStr is not checked; on failure the empty initial string is
-        /// returned.
+        /// An employee with no face template gets the empty initial string; any other failure is
+        /// raised.
         /// </summary>
         public override string InquiryFaceTemplate(int employeeID)
         {
             string FaceStr = "";  
             int TmpLength = 0;       
-        
+            int err = 0;
            
-            ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetUserFaceStr(this.watchAddress, employeeID.ToString(), 
-                50, ref FaceStr, ref TmpLength);
+            if (!((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetUserFaceStr(this.watchAddress, employeeID.ToString(), 
+                50, ref FaceStr, ref TmpLength))
+            {
+                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetLastError(ref err);
+                if (err != 0)
+                    throw new Exception("An unexpected error occurred.");
+            }
     
             return FaceStr.ToString();
 

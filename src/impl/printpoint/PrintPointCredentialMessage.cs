@@ -157,7 +157,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                     convert = new byte[(_credentialSize / 2) + 1];
                     convert = Util.Int64ToBCD(long.Parse(iSoCode + credential.CardCode));
                     System.Array.Reverse(convert);
-                    for (int j = 1; j < 11; j++)
+                    for (int j = 1; j < (_credentialSize / 2) + 1; j++)
                     {
                         data[index++] = convert[j];
                     }
@@ -186,8 +186,8 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
         /// </summary>
         public override int GetSize()
         {
-            // The size depends on the current credential size, and GetData rounds that size up to
-            // even, so call GetSize and GetData in a way that sees the same value.
+            // The size depends on the current credential size. GetData rounds an odd size up to
+            // even, and the data area already counts the rounded size.
             return MESSAGE_SIZE_OF_FIXED_AREA + this.GetCredentialsNumberInThisMessage() * GetDataAreaSize();
         }
 
@@ -196,9 +196,10 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
         /// </summary>
         private int GetDataAreaSize()
         {
-            // One credential takes half its digit count in bytes, plus 6 bytes of PIS and an
-            // optional version byte. For 14 digits with a version that is 7 + 6 + 1 = 14 bytes.
-            return Convert.ToInt32(this._credentialSize / 2) + 6 + (this._usesVersion ? 1 : 0);
+            // One credential takes half its digit count in bytes, rounded up, plus 6 bytes of PIS
+            // and an optional version byte. For 14 digits with a version that is 7 + 6 + 1 = 14
+            // bytes.
+            return Convert.ToInt32((this._credentialSize + 1) / 2) + 6 + (this._usesVersion ? 1 : 0);
         }
 
         /// <summary>

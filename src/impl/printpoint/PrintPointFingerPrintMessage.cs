@@ -278,7 +278,9 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                     }
                     else
                     {
-                        dataSize += _blockSize;
+                        // A Fujitsu block also carries the two gap bytes that GetData inserts,
+                        // counted in length by the four extra digits.
+                        dataSize += (_fingerPrintSensor == EfingerPrintSensor.Fugitsu) ? Math.Min(length / 2, _blockSize + 2) : _blockSize;
                     }
                 }
                 else

@@ -21,7 +21,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
         public override string ToString()
         {
             string str = "Print Point MRP Event Log";
-            str += "\nReturn: " + _return.ToString();
+            str += "\nReturn: " + (_return == null ? "null" : BitConverter.ToString(_return));
             return str;
         }
 

@@ -531,8 +531,8 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
             // The length is big-endian: bytes 0x01 0x02 give 258.
             int length = (packet[pos++] << 8) + packet[pos++];
 
-            // The payload must leave room for the checksum byte that follows it.
-            if (length > packet.Length - pos - 1)
+            // The payload must leave room for the checksum and stop bytes that follow it.
+            if (length > packet.Length - pos - 2)
             {
                 throw new ArgumentException("Packet data length exceeds packet size.");
             }

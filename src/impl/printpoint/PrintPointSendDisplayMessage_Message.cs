@@ -42,7 +42,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
 
 		/// <summary>
 		/// Byte 0 is the code in BCD and bytes 1-20 hold the text, one byte per character in the
-		/// default code page. The text is space-padded to 20 characters, and the padded value is
+		/// default code page. The text is space-padded or cut to 20 characters, and that value is
 		/// stored back into Message.
 		/// </summary>
 		public override byte[] GetData()
@@ -50,7 +50,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
 			byte[] data = new byte[GetSize()];
 			// The cast to byte wraps any code above 255 before the BCD conversion.
 			data[0] = (Util.Int64ToBCD((byte) _code))[0];
-			_message = _message.PadRight(20, ' ');
+			_message = _message.PadRight(20, ' ').Substring(0, 20);
 			for (int i = 0; i < _message.Length; i++)
 				data[i + 1] = System.Text.Encoding.Default.GetBytes(_message.Substring(i, 1))[0];
 			return data;

@@ -179,10 +179,11 @@ namespace org.pelravio.brividex.watchComm.impl.printpointli
             while (true)
             {
                 // The fields are copied even on failure, so a failed read can still leave partial
-                // values in ret. A non-numeric type string makes short.Parse throw.
+                // values in ret. The type is parsed only from a successful read, and a non-numeric
+                // one makes short.Parse throw.
                 success = comm.ZkemkeeperObject.GetEmployer(watchAddress, out string name, out string type, out string cpf_cnpj, out string cei, out string address);
                 ret.Name = name;
-                ret.EmployerType = (EmployeerType)short.Parse(type);
+                ret.EmployerType = (EmployeerType)(success ? short.Parse(type) : 0);
                 ret.EmployerType = ret.EmployerType == EmployeerType.CNPJ ? EmployeerType.CNPJ : EmployeerType.CPF;
                 ret.CPF_CNPJ = cpf_cnpj;
                 ret.CEI = cei;
@@ -217,18 +218,17 @@ namespace org.pelravio.brividex.watchComm.impl.printpointli
             short times = 0;
             int err = 0;
 
-            // Only the result of RefreshOptions decides success; failures of the earlier option
-            // writes are overwritten.
+            // The pass succeeds only when every option write and the refresh succeed.
             while (true)
             {
                 success = comm.ZkemkeeperObject.SetSysOption(watchAddress, "~DSTF", "1");
-                success = comm.ZkemkeeperObject.SetSysOption(watchAddress, "DaylightSavingTimeOn", "1");
+                success &= comm.ZkemkeeperObject.SetSysOption(watchAddress, "DaylightSavingTimeOn", "1");
                 // Begin and end are sent as MMddHHmm strings. Example: 15 March 02:00 becomes
                 // "03150200".
-                success = comm.ZkemkeeperObject.SetDaylight(watchAddress, 1,
+                success &= comm.ZkemkeeperObject.SetDaylight(watchAddress, 1,
                     dstBegin.Month.ToString().PadLeft(2, '0') + dstBegin.Day.ToString().PadLeft(2, '0') + dstBegin.Hour.ToString().PadLeft(2, '0') + dstBegin.Minute.ToString().PadLeft(2, '0'),
                     dstEnd.Month.ToString().PadLeft(2, '0') + dstEnd.Day.ToString().PadLeft(2, '0') + dstEnd.Hour.ToString().PadLeft(2, '0') + dstEnd.Minute.ToString().PadLeft(2, '0'));
-                success = comm.ZkemkeeperObject.RefreshOptions(watchAddress);
+                success &= comm.ZkemkeeperObject.RefreshOptions(watchAddress);
                 if (success == true)
                 {
                     break;
@@ -262,7 +262,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpointli
             while (true)
             {
                 success = comm.ZkemkeeperObject.SetSysOption(watchAddress, "DaylightSavingTimeOn", "0");
-                success = comm.ZkemkeeperObject.RefreshOptions(watchAddress);
+                success &= comm.ZkemkeeperObject.RefreshOptions(watchAddress);
                 if (success == true)
                 {
                     break;
@@ -419,8 +419,8 @@ namespace org.pelravio.brividex.watchComm.impl.printpointli
         public override PrintPointLiStatus GetPrintPointLiStatus()
         {
             PrintPointLiStatus status = new PrintPointLiStatus();
-            // Starts as true so that each &= adds its call's result. One failed query fails the
-            // whole pass, and a retry does not reset the flag.
+            // Each pass sets the flag from its first query and each &= adds the next call's
+            // result, so one failed query fails that pass only.
             bool success = true;
             short times = 0;
             int capacity = 0, err = 0;
@@ -428,7 +428,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpointli
 
             while (true)
             {
-                success &= comm.ZkemkeeperObject.GetDeviceStatus(watchAddress, 9, ref capacity);
+                success = comm.ZkemkeeperObject.GetDeviceStatus(watchAddress, 9, ref capacity);
                 status.RecordsCapacity = capacity;
                 success &= comm.ZkemkeeperObject.GetDeviceStatus(watchAddress, 7, ref capacity);
                 status.FingerprintCapacity = capacity;
@@ -529,10 +529,11 @@ namespace org.pelravio.brividex.watchComm.impl.printpointli
 
                 times++;
                 TimeSpan span = DateTime.Now.Subtract(start);
-                // If the empty read ended in under a second, it is taken as a log with no new
-                // records and not retried.
-                if (span.Seconds < 1)
+                // A connection error that ends the empty read in under a second is not retried; it
+                // is reported through errorOccurredInProcess.
+                if (span.TotalSeconds < 1)
                 {
+                    errorOccurredInProcess = true;
                     break;
                 }
 
@@ -634,7 +635,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpointli
                 TimeSpan span = DateTime.Now.Subtract(start);
                 // A fast empty pass means the employee has no fingerprints, so it returns without
                 // retrying.
-                if (span.Seconds < 1)
+                if (span.TotalSeconds < 1)
                 {
                     break;
                 }
@@ -694,7 +695,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpointli
 
                 times++;
                 TimeSpan span = DateTime.Now.Subtract(start);
-                if (span.Seconds < 1)
+                if (span.TotalSeconds < 1)
                 {
                     break;
                 }
