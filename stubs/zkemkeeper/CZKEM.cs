@@ -381,8 +381,7 @@ namespace zkemkeeper
         /// </summary>
         public bool GetEmployer(int dwMachineNumber, out string name, out string type, out string cpf_cnpj, out string cei, out string address)
         {
-            name = cpf_cnpj = cei = address = "";
-            type = "0";
+            name = type = cpf_cnpj = cei = address = "";
             if (device == null)
                 return Fail(NOT_CONNECTED);
             name = device.EmployerName;

@@ -374,13 +374,13 @@ namespace WatchComm.Tests
 
 			watch.setMemoryFormat(new MemoryFormat
 			{
-				MaxDigitCard = 16, HasWork = true, HasWay = true, CounterAccess = 6, HasPassword = true,
+				MaxDigitCard = 16, HasWork = true, HasWay = true, CounterAccess = 12, HasPassword = true,
 				QuantityMaxCard = 1500, QuantityMaxAlternativeId = 20, QuantityMaxWeeklyWork = 10, QuantityMaxMonthlyWork = 5,
 				QuantityMaxPeriodicWork = 3, QuantityMaxShiftTable = 8, QuantityMaxAlarmRing = 12, QuantityMaxHoliday = 30,
 				QuantityMaxFunction = 4, MaxMessageUser = 2, MinDigitCard = 4, TypeCheck = TypeCheckCard.Modulo11,
 			});
 
-			Assert.Equal(Bytes(0x16, 1, 0, 1, 6, 1, 0, 0x15, 0, 0, 0, 0x20, 0, 0x10, 0, 0x05, 0, 0x03, 0, 0x08, 0x12, 0x30, 0x04, 0x02, 0x04, 1),
+			Assert.Equal(Bytes(0x16, 1, 0, 1, 0x12, 1, 0, 0x15, 0, 0, 0, 0x20, 0, 0x10, 0, 0x05, 0, 0x03, 0, 0x08, 0x12, 0x30, 0x04, 0x02, 0x04, 1),
 				Assert.Single(Sent(MessageType.MemoryFormat)));
 		}
 

@@ -153,8 +153,14 @@ namespace WatchComm.Tests
 				watch.ChangeEmployer(EmployeerType.CNPJ, "12345678000190", "123456789012", "Acme", "Rua A, 1");
 
 				var m = watch.InquiryEmployeer();
+				// A dropped link is reconnected and the employer read again.
+				watch.Protocol.Comm.Open();
+				watch.Protocol.Comm.ZkemkeeperObject.Disconnect();
+				var again = watch.Protocol.InquiryEmployeer();
+				watch.Protocol.Comm.Close();
 
 				Assert.Equal((EmployeerType.CNPJ, "12345678000190", "123456789012", "Acme", "Rua A, 1"), (m.EmployerType, m.CPF_CNPJ, m.CEI, m.Name, m.Address));
+				Assert.Equal((EmployeerType.CNPJ, "Acme"), (again.EmployerType, again.Name));
 			}
 
 			[Fact]
@@ -215,6 +221,11 @@ namespace WatchComm.Tests
 				Assert.Equal(new[] { ("31", T), ("32", T.AddMinutes(1)) }, watch.InquiryFaceLogRecords().Select(r => (r.EmployeeId, r.DateTimeMarkingPoint)));
 				watch.DeleteFaceLogRecords();
 				Assert.Empty(watch.InquiryFaceLogRecords());
+				// A read that fails on a dropped link is an error, not an empty log.
+				watch.Protocol.Comm.Open();
+				watch.Protocol.Comm.ZkemkeeperObject.Disconnect();
+				Assert.Throws<Exception>(() => watch.Protocol.InquiryFaceLogRecords());
+				watch.Protocol.Comm.Close();
 			}
 
 			[Fact]
@@ -269,6 +280,11 @@ namespace WatchComm.Tests
 
 				watch.ExcludeFaceTemplate(31);
 				Assert.Equal("", watch.InquiryFaceTemplate(31));
+				// A read that fails on a dropped link is an error, not a missing template.
+				watch.Protocol.Comm.Open();
+				watch.Protocol.Comm.ZkemkeeperObject.Disconnect();
+				Assert.Throws<Exception>(() => watch.Protocol.InquiryFaceTemplate(31));
+				watch.Protocol.Comm.Close();
 			}
 
 			[Fact]
