@@ -408,15 +408,9 @@ namespace org.pelravio.brividex.watchComm.impl.face
 
 
             string enrollNumber = "";
-            int err = 0;
 
-            // A failed read with no error code is an empty log; any other failure is raised.
             if (!((zkemkeeper.IZKEM)comm.ZkemkeeperObject).ReadGeneralLogData(this.watchAddress))
-            {
-                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetLastError(ref err);
-                if (err != 0)
-                    throw new Exception("An unexpected error occurred.");
-            }
+                VerifyNothingFound();
 
             while (((zkemkeeper.IZKEM)comm.ZkemkeeperObject).SSR_GetGeneralLogData(this.watchAddress,
                 out enrollNumber,
@@ -479,15 +473,10 @@ namespace org.pelravio.brividex.watchComm.impl.face
         {
             string FaceStr = "";  
             int TmpLength = 0;       
-            int err = 0;
            
             if (!((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetUserFaceStr(this.watchAddress, employeeID.ToString(), 
                 50, ref FaceStr, ref TmpLength))
-            {
-                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetLastError(ref err);
-                if (err != 0)
-                    throw new Exception("An unexpected error occurred.");
-            }
+                VerifyNothingFound();
     
             return FaceStr.ToString();
 
@@ -513,6 +502,18 @@ namespace org.pelravio.brividex.watchComm.impl.face
             commandExecutedSuccessfully = ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).DelUserFace(
                 this.watchAddress, employeeID.ToString(), 50);
             if (!commandExecutedSuccessfully)
+                throw new Exception("An unexpected error occurred.");
+        }
+
+        /// <summary>
+        /// Called after a read failed: a last error of 0 means the device found nothing, and any
+        /// other code is raised.
+        /// </summary>
+        private void VerifyNothingFound()
+        {
+            int err = 0;
+            ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetLastError(ref err);
+            if (err != 0)
                 throw new Exception("An unexpected error occurred.");
         }
 
