@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
-using Interop.zkemkeeper;
+using zkemkeeper;
 
 namespace org.pelravio.brividex.watchComm.business
 {

@@ -1,4 +1,4 @@
-using Interop.zkemkeeper;
+using zkemkeeper;
 using org.pelravio.brividex.watchComm.api;
 namespace org.pelravio.brividex.watchComm.impl
 {

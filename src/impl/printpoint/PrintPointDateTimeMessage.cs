@@ -1,5 +1,5 @@
 using System;
-using Interop.zkemkeeper;
+using zkemkeeper;
 using org.pelravio.brividex.watchComm.api;
 
 namespace org.pelravio.brividex.watchComm.impl.printpoint

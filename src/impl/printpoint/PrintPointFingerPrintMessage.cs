@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using Interop.zkemkeeper;
+using zkemkeeper;
 using org.pelravio.brividex.watchComm.api;
 using System.Runtime.InteropServices;
 using org.pelravio.brividex.watchComm.business;

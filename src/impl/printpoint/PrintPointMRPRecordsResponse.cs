@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Interop.zkemkeeper;
+using zkemkeeper;
 using org.pelravio.brividex.watchComm.api;
 using org.pelravio.brividex.watchComm.business;
 
