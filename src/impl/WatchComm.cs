@@ -43,9 +43,9 @@ namespace org.pelravio.brividex.watchComm.impl {
 		/// </summary>
 		private Queue<org.pelravio.brividex.watchComm.business.Master> printPointMasterQueue = null;
 		private Queue<Credential> printPointCredentialQueue = new Queue<Credential>();
-		private Queue<PrintPointEmployee> printPointCardQueue = new Queue<PrintPointEmployee>();
-		private Queue<PrintPointLiEmployee> printPointLiCardQueue = new Queue<PrintPointLiEmployee>();
-		private Queue<FaceEmployee> faceCardQueue = new Queue<FaceEmployee>();
+		private Queue<PrintPointEmployee> printPointEmployeeQueue = new Queue<PrintPointEmployee>();
+		private Queue<PrintPointLiEmployee> printPointLiEmployeeQueue = new Queue<PrintPointLiEmployee>();
+		private Queue<FaceEmployee> faceEmployeeQueue = new Queue<FaceEmployee>();
 		private string privateFunctionsAccessKey = null;
 		/// <summary>
 		/// Every public operation goes through this protocol. It is null only when the
@@ -524,15 +524,15 @@ namespace org.pelravio.brividex.watchComm.impl {
 			printPointEmployee.Password = password;
 			printPointEmployee.CostCenter = costCenter;
 
-			if(printPointCardQueue == null) {
-				printPointCardQueue = new Queue<PrintPointEmployee>();
+			if(printPointEmployeeQueue == null) {
+				printPointEmployeeQueue = new Queue<PrintPointEmployee>();
 			}
 
 			if(this.ExistingEmployee(pis)) {
 				throw new ArgumentException("This employee has been included in the list.");
 			}
 
-			printPointCardQueue.Enqueue(printPointEmployee);
+			printPointEmployeeQueue.Enqueue(printPointEmployee);
 
 		}
 
@@ -575,8 +575,8 @@ namespace org.pelravio.brividex.watchComm.impl {
 			printPointLiEmployee.Password = password;
 			printPointLiEmployee.IsMaster = isMaster;
 
-			if(printPointLiCardQueue == null) {
-				printPointLiCardQueue = new Queue<PrintPointLiEmployee>();
+			if(printPointLiEmployeeQueue == null) {
+				printPointLiEmployeeQueue = new Queue<PrintPointLiEmployee>();
 			}
 
 			if(this.ExistingEmployee(employeeID)) {
@@ -584,7 +584,7 @@ namespace org.pelravio.brividex.watchComm.impl {
 			}
 
 
-			printPointLiCardQueue.Enqueue(printPointLiEmployee);
+			printPointLiEmployeeQueue.Enqueue(printPointLiEmployee);
 
 		}
 
@@ -611,8 +611,8 @@ namespace org.pelravio.brividex.watchComm.impl {
 			faceEmployee.Password = password;
 			faceEmployee.IsMaster = isMaster;
 
-			if(faceCardQueue == null) {
-				faceCardQueue = new Queue<FaceEmployee>();
+			if(faceEmployeeQueue == null) {
+				faceEmployeeQueue = new Queue<FaceEmployee>();
 			}
 
 			if(this.ExistingEmployee(employeeID)) {
@@ -620,12 +620,12 @@ namespace org.pelravio.brividex.watchComm.impl {
 			}
 
 
-			faceCardQueue.Enqueue(faceEmployee);
+			faceEmployeeQueue.Enqueue(faceEmployee);
 
 		}
 
 		private bool ExistingEmployee(string pis) {
-			foreach(PrintPointEmployee tmp in this.printPointCardQueue) {
+			foreach(PrintPointEmployee tmp in this.printPointEmployeeQueue) {
 				// PIS values are compared as numbers, so "0123" and "123" count as the same
 				// employee. Any non-numeric PIS, new or already queued, throws FormatException
 				// from long.Parse.
@@ -639,11 +639,11 @@ namespace org.pelravio.brividex.watchComm.impl {
 			// other type uses the PrintPoint Li queue. The matching AddEmployee overload has
 			// already created that queue.
 			if(this.protocol.Type == WatchProtocolType.Face) {
-				foreach(FaceEmployee tmp in this.faceCardQueue) {
+				foreach(FaceEmployee tmp in this.faceEmployeeQueue) {
 					if(tmp.EmployeeID == id) return true;
 				}
 			} else {
-				foreach(PrintPointLiEmployee tmp in this.printPointLiCardQueue) {
+				foreach(PrintPointLiEmployee tmp in this.printPointLiEmployeeQueue) {
 					if(tmp.EmployeeID == id) return true;
 				}
 			}
@@ -2064,14 +2064,14 @@ namespace org.pelravio.brividex.watchComm.impl {
 				/* 
 					Orders the printpoint employee list by PIS before sending
 				*/
-				printPointCardQueue = PrintPointEmployeeOrderedByPis(printPointCardQueue, true);
+				printPointEmployeeQueue = PrintPointEmployeeOrderedByPis(printPointEmployeeQueue, true);
 				
 				// Total programming and plain include differ only in the action type passed on.
 				// The queue and ordering are the same.
 				if(isTotalProgramming) {
-					protocol.HandlesCardList(EmployeeListActionType.TotalProgramming, usesPassword, printPointCardQueue);		
+					protocol.HandlesCardList(EmployeeListActionType.TotalProgramming, usesPassword, printPointEmployeeQueue);		
 				} else {
-					protocol.HandlesCardList(EmployeeListActionType.Include, usesPassword, printPointCardQueue);		
+					protocol.HandlesCardList(EmployeeListActionType.Include, usesPassword, printPointEmployeeQueue);		
 				}
 			}finally {
 				protocol.employeesListTransmissionProgress -= employeeEventHanlder;
@@ -2079,8 +2079,8 @@ namespace org.pelravio.brividex.watchComm.impl {
 					protocol.Comm.Close();				
 				}
 				// The pending PrintPoint employees are discarded even when the send throws.
-				printPointCardQueue.Clear();
-				printPointCardQueue = new Queue<org.pelravio.brividex.watchComm.business.PrintPointEmployee>();
+				printPointEmployeeQueue.Clear();
+				printPointEmployeeQueue = new Queue<org.pelravio.brividex.watchComm.business.PrintPointEmployee>();
 			}
 		}
 
@@ -2106,15 +2106,15 @@ namespace org.pelravio.brividex.watchComm.impl {
 				/* 
 					Orders the printpoint employee list by PIS before sending
 				*/
-				printPointCardQueue = PrintPointEmployeeOrderedByPis(printPointCardQueue, true);
-				protocol.HandlesCardListWithCostCenter(EmployeeListActionType.Include, printPointCardQueue);		
+				printPointEmployeeQueue = PrintPointEmployeeOrderedByPis(printPointEmployeeQueue, true);
+				protocol.HandlesCardListWithCostCenter(EmployeeListActionType.Include, printPointEmployeeQueue);		
 			}finally {
 				protocol.employeesListTransmissionProgress -= employeeEventHanlder;
 				if(connectionType == WatchConnectionType.DisconnectedMode) {
 					protocol.Comm.Close();				
 				}
-				printPointCardQueue.Clear();
-				printPointCardQueue = new Queue<org.pelravio.brividex.watchComm.business.PrintPointEmployee>();
+				printPointEmployeeQueue.Clear();
+				printPointEmployeeQueue = new Queue<org.pelravio.brividex.watchComm.business.PrintPointEmployee>();
 			}
 		}
 
@@ -2140,9 +2140,9 @@ namespace org.pelravio.brividex.watchComm.impl {
 				// The queue is chosen by protocol type. Face sends the Face queue, and any other
 				// type sends the PrintPoint Li queue.
 				if(protocol.Type == WatchProtocolType.Face) {
-					protocol.HandlesCardList(EmployeeListActionType.Include, faceCardQueue);	
+					protocol.HandlesCardList(EmployeeListActionType.Include, faceEmployeeQueue);	
 				} else {
-					protocol.HandlesCardList(EmployeeListActionType.Include, printPointLiCardQueue);	
+					protocol.HandlesCardList(EmployeeListActionType.Include, printPointLiEmployeeQueue);	
 				}		
 			}finally {
 				protocol.employeesListTransmissionProgress -= employeeEventHanlder;
@@ -2152,11 +2152,11 @@ namespace org.pelravio.brividex.watchComm.impl {
 				// The same type test decides which pending queue is emptied, so only the queue
 				// that was sent is reset.
 				if(protocol.Type == WatchProtocolType.Face) {
-					faceCardQueue.Clear();
-					faceCardQueue = new Queue<FaceEmployee>();
+					faceEmployeeQueue.Clear();
+					faceEmployeeQueue = new Queue<FaceEmployee>();
 				} else {
-					printPointLiCardQueue.Clear();
-					printPointLiCardQueue = new Queue<PrintPointLiEmployee>();
+					printPointLiEmployeeQueue.Clear();
+					printPointLiEmployeeQueue = new Queue<PrintPointLiEmployee>();
 				}
 			}
 		}
@@ -3352,7 +3352,7 @@ namespace org.pelravio.brividex.watchComm.impl {
 				// PrintPoint and MiniPrint employees are sorted in descending PIS order for
 				// exclusion. The other types' queues are sent as they were added.
 				if(protocol.Type == WatchProtocolType.PrintPoint || protocol.Type == WatchProtocolType.MiniPrint) {
-					printPointCardQueue = PrintPointEmployeeOrderedByPis(printPointCardQueue, false);
+					printPointEmployeeQueue = PrintPointEmployeeOrderedByPis(printPointEmployeeQueue, false);
 				}
 
 				// The progress handler is removed before the exclusion is sent, so exclusions
@@ -3360,11 +3360,11 @@ namespace org.pelravio.brividex.watchComm.impl {
 				protocol.employeesListTransmissionProgress -= employeeEventHanlder;
 
 				if(protocol.Type == WatchProtocolType.PrintPoint || protocol.Type == WatchProtocolType.MiniPrint) {
-					protocol.HandlesCardList(EmployeeListActionType.Exclude, false, printPointCardQueue);
+					protocol.HandlesCardList(EmployeeListActionType.Exclude, false, printPointEmployeeQueue);
 				} else if(protocol.Type == WatchProtocolType.Face) {
-					protocol.HandlesCardList(EmployeeListActionType.Exclude, faceCardQueue);
+					protocol.HandlesCardList(EmployeeListActionType.Exclude, faceEmployeeQueue);
 				} else {
-					protocol.HandlesCardList(EmployeeListActionType.Exclude, printPointLiCardQueue);
+					protocol.HandlesCardList(EmployeeListActionType.Exclude, printPointLiEmployeeQueue);
 				}
 			}finally {
 				protocol.employeesListTransmissionProgress -= employeeEventHanlder;
@@ -3374,14 +3374,14 @@ namespace org.pelravio.brividex.watchComm.impl {
 				// The pending queue emptied here is chosen by the same protocol type test as the
 				// send. Lists for the other types are kept.
 				if(protocol.Type == WatchProtocolType.PrintPoint || protocol.Type == WatchProtocolType.MiniPrint) {
-					printPointCardQueue.Clear();
-					printPointCardQueue = new Queue<org.pelravio.brividex.watchComm.business.PrintPointEmployee>();
+					printPointEmployeeQueue.Clear();
+					printPointEmployeeQueue = new Queue<org.pelravio.brividex.watchComm.business.PrintPointEmployee>();
 				} else if(protocol.Type == WatchProtocolType.Face) {
-					faceCardQueue.Clear();
-					faceCardQueue = new Queue<org.pelravio.brividex.watchComm.business.FaceEmployee>();
+					faceEmployeeQueue.Clear();
+					faceEmployeeQueue = new Queue<org.pelravio.brividex.watchComm.business.FaceEmployee>();
 				} else {
-					printPointLiCardQueue.Clear();
-					printPointLiCardQueue = new Queue<org.pelravio.brividex.watchComm.business.PrintPointLiEmployee>();
+					printPointLiEmployeeQueue.Clear();
+					printPointLiEmployeeQueue = new Queue<org.pelravio.brividex.watchComm.business.PrintPointLiEmployee>();
 				}				
 			}
 		}
@@ -3406,16 +3406,16 @@ namespace org.pelravio.brividex.watchComm.impl {
 				protocol.Comm.SetTimeOut(generalTimeout);
 				// Exclusion with cost center also sorts by descending PIS and detaches progress
 				// before sending.
-				printPointCardQueue = PrintPointEmployeeOrderedByPis(printPointCardQueue, false);
+				printPointEmployeeQueue = PrintPointEmployeeOrderedByPis(printPointEmployeeQueue, false);
 				protocol.employeesListTransmissionProgress -= employeeEventHanlder;
-				protocol.HandlesCardListWithCostCenter(EmployeeListActionType.Exclude, printPointCardQueue);
+				protocol.HandlesCardListWithCostCenter(EmployeeListActionType.Exclude, printPointEmployeeQueue);
 			}finally {
 				protocol.employeesListTransmissionProgress -= employeeEventHanlder;
 				if(connectionType == WatchConnectionType.DisconnectedMode) {
 					protocol.Comm.Close();				
 				}
-				printPointCardQueue.Clear();
-				printPointCardQueue = new Queue<org.pelravio.brividex.watchComm.business.PrintPointEmployee>();
+				printPointEmployeeQueue.Clear();
+				printPointEmployeeQueue = new Queue<org.pelravio.brividex.watchComm.business.PrintPointEmployee>();
 			}
 		}
 
@@ -3974,12 +3974,12 @@ namespace org.pelravio.brividex.watchComm.impl {
 		private Queue<org.pelravio.brividex.watchComm.business.PrintPointEmployee> PrintPointEmployeeOrderedByPis(Queue<PrintPointEmployee> printPointEmployeeQueue, bool crescentOrder) {
 
 			ArrayList tmp = new ArrayList();
-			Queue<org.pelravio.brividex.watchComm.business.PrintPointEmployee> printPointCardQueueTmp = new Queue<org.pelravio.brividex.watchComm.business.PrintPointEmployee>();
+			Queue<org.pelravio.brividex.watchComm.business.PrintPointEmployee> printPointEmployeeQueueTmp = new Queue<org.pelravio.brividex.watchComm.business.PrintPointEmployee>();
 
 			// This loop drains the queue, so the queue passed in is always left empty. The result
 			// is a new queue holding the same objects.
 			while(printPointEmployeeQueue.Count > 0) {
-				org.pelravio.brividex.watchComm.business.PrintPointEmployee employee = printPointCardQueue.Dequeue();
+				org.pelravio.brividex.watchComm.business.PrintPointEmployee employee = printPointEmployeeQueue.Dequeue();
 				// The order flag is stored on each item before sorting, because ArrayList.Sort
 				// uses the items' own comparison and that comparison reads the flag. The same
 				// items sorted with another flag come out in the other direction.
@@ -3990,10 +3990,10 @@ namespace org.pelravio.brividex.watchComm.impl {
 			tmp.Sort();
 
 			foreach(org.pelravio.brividex.watchComm.business.PrintPointEmployee employeeOrdered in tmp) {
-				printPointCardQueueTmp.Enqueue(employeeOrdered);
+				printPointEmployeeQueueTmp.Enqueue(employeeOrdered);
 			}
 
-			return printPointCardQueueTmp;
+			return printPointEmployeeQueueTmp;
 		}
 
 		private Queue<org.pelravio.brividex.watchComm.business.Credential> CredentialOrderedByCredentialNumber(Queue<Credential> credentialQueue, 
@@ -4044,9 +4044,9 @@ namespace org.pelravio.brividex.watchComm.impl {
 		/// </summary>
 		public void ClearEmployeeList() {
 			// The pending PrintPoint, PrintPoint Li and Face employee queues are all reset.
-			this.printPointCardQueue = new Queue<org.pelravio.brividex.watchComm.business.PrintPointEmployee>();
-			this.printPointLiCardQueue = new Queue<PrintPointLiEmployee>();
-			this.faceCardQueue = new Queue<FaceEmployee>();
+			this.printPointEmployeeQueue = new Queue<org.pelravio.brividex.watchComm.business.PrintPointEmployee>();
+			this.printPointLiEmployeeQueue = new Queue<PrintPointLiEmployee>();
+			this.faceEmployeeQueue = new Queue<FaceEmployee>();
 		}
 
 
