@@ -3950,7 +3950,7 @@ namespace org.pelravio.brividex.watchComm.impl {
 		}
 
 		/// <summary>
-		/// Stop sending printpoint employee list this issue, sending fingerprints.
+		/// Stop sending printpoint employee list.
 		/// </summary>
 		public void CancelEmployeeTransmission() {
 			// This calls the protocol directly, without opening a connection or checking for null.
@@ -3960,7 +3960,7 @@ namespace org.pelravio.brividex.watchComm.impl {
 
 
 		/// <summary>
-		/// Stop sending credential list this issue, sending fingerprints.
+		/// Stop sending credential list.
 		/// </summary>
 		public void CancelCredentialTransmission() {
 			this.protocol.CancelCredentialTransmission();
