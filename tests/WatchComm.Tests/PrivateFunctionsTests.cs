@@ -11,7 +11,7 @@ using Watch = org.pelravio.brividex.watchComm.impl.WatchComm;
 namespace WatchComm.Tests
 {
 	/// <summary>
-	/// The key-gated jobs, behind the key check: no key is set; each call goes through watch.Protocol
+	/// The key-gated functions, behind the key check: no key is set; each call goes through watch.Protocol
 	/// as the gated WatchComm method does once its check has passed.
 	/// </summary>
 	public class PrivateFunctionsTests : IDisposable
@@ -51,7 +51,7 @@ namespace WatchComm.Tests
 		}
 
 		[Fact]
-		public void Job27RepMaintenanceCommandsGoOutEmptyAndErrorThrows()
+		public void RepMaintenanceCommandsGoOutEmptyAndErrorThrows()
 		{
 			On(WatchProtocolType.MiniPrint);
 			clock.Reply(MessageType.CleanEssentialVariables, MessageType.Invalid);
@@ -67,7 +67,7 @@ namespace WatchComm.Tests
 		}
 
 		[Fact]
-		public void Job28ActivationSealSerialMacAndRandomNumber()
+		public void ActivationSealSerialMacAndRandomNumber()
 		{
 			On(WatchProtocolType.PrintPoint);
 			clock.Reply(MessageType.InquiryRandomNumber, MessageType.InquiryRandomNumberResponse, 0x5A, 0xC3, 0x01, 0x99);
@@ -105,7 +105,7 @@ namespace WatchComm.Tests
 		}
 
 		[Fact]
-		public void Job29FirmwareGoesOutInBlocksAndBootLoaderIsActivated()
+		public void FirmwareGoesOutInBlocksAndBootLoaderIsActivated()
 		{
 			On(WatchProtocolType.PrintPoint);
 			// 1100 bytes: blocks of 512, 512 and 76; the last four bytes, reversed, are version 3040506.
@@ -139,7 +139,7 @@ namespace WatchComm.Tests
 		}
 
 		[Fact]
-		public void Job30EventsAreReadWithTheirYearAndTheLogRaw()
+		public void EventsAreReadWithTheirYearAndTheLogRaw()
 		{
 			On(WatchProtocolType.PrintPoint);
 			clock.Reply(MessageType.InquiryEvent, MessageType.EventRegister, 0x24, 0x12, 0x05, 0x10, 0x30, 0x15, 0x03);
