@@ -201,7 +201,7 @@ namespace org.pelravio.brividex.watchComm.impl
 
             DadosOut[cont++] = (byte)_memoryFormat.TypeCheck;
 
-            return (byte[])DadosOut;
+            return DadosOut;
         }
 
         #endregion
