@@ -58,7 +58,7 @@ namespace org.pelravio.brividex.watchComm.impl
 
 			/* joga as informacoes no buffer */
             byte index = 0;
-            for (int i = GENERIC_REMOVE_ITEM_CARD_LIST_SIZE - (int)id.Length; i < 10; i++)
+            for (int i = GENERIC_REMOVE_ITEM_CARD_LIST_SIZE - id.Length; i < GENERIC_REMOVE_ITEM_CARD_LIST_SIZE; i++)
             {
                 if (id.Length > index)
                 {
