@@ -24,31 +24,31 @@ namespace org.pelravio.brividex.watchComm.impl
             if ((data == null) || (data.Length != GENERIC_PUNCH_MESSAGE_SIZE))
                 throw new InvalidOperationException("Invalid or null message");
 
-            byte[] dataAux = new byte[8];
+            byte[] idBCD = new byte[8];
 
-            Array.Copy(data, dataAux, 8);
-            Array.Reverse(dataAux);            //dá um reserve na Array
+            Array.Copy(data, idBCD, 8);
+            Array.Reverse(idBCD);            //dá um reserve na Array
 
-            ID = Util.BCDtoInt64(dataAux);
+            ID = Util.BCDtoInt64(idBCD);
 
-            byte[] dataAux2 = { 0x00 };
-            byte[] dataAux3 = { 0x00 };
-            byte[] dataAux4 = { 0x00 };
-            byte[] dataAux5 = { 0x00 };
-            byte[] dataAux6 = { 0x00 };
+            byte[] yearBCD = { 0x00 };
+            byte[] monthBCD = { 0x00 };
+            byte[] dayBCD = { 0x00 };
+            byte[] hourBCD = { 0x00 };
+            byte[] minuteBCD = { 0x00 };
 
-            dataAux2[0] = data[10];
-            dataAux3[0] = data[9];
-            dataAux4[0] = data[8];
-            dataAux5[0] = data[11];
-            dataAux6[0] = data[12];
+            yearBCD[0] = data[10];
+            monthBCD[0] = data[9];
+            dayBCD[0] = data[8];
+            hourBCD[0] = data[11];
+            minuteBCD[0] = data[12];
 
-             Date = new DateTime( (Int32)Util.BCDtoInt32(dataAux2)+2000,(Int32)Util.BCDtoInt32(dataAux3),
-                 (Int32)Util.BCDtoInt32(dataAux4),(Int32)Util.BCDtoInt32(dataAux5),(Int32)Util.BCDtoInt32(dataAux6),0);
+             Date = new DateTime( (Int32)Util.BCDtoInt32(yearBCD)+2000,(Int32)Util.BCDtoInt32(monthBCD),
+                 (Int32)Util.BCDtoInt32(dayBCD),(Int32)Util.BCDtoInt32(hourBCD),(Int32)Util.BCDtoInt32(minuteBCD),0);
 
-             byte[] dataAux7 = { 0x00 };
-             dataAux7[0] = data[13];
-             WatchEvent = (byte)Util.BCDtoInt32(dataAux7);
+             byte[] eventBCD = { 0x00 };
+             eventBCD[0] = data[13];
+             WatchEvent = (byte)Util.BCDtoInt32(eventBCD);
         }
 
         /// <summary>
