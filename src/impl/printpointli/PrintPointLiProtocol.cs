@@ -428,21 +428,21 @@ namespace org.pelravio.brividex.watchComm.impl.printpointli
 
             while (true)
             {
-                success = comm.ZkemkeeperObject.GetDeviceStatus(watchAddress, 9, ref capacity);
+                success = comm.ZkemkeeperObject.GetDeviceStatus(watchAddress, PrintPointLiStatus.STATUS_RECORD_CAPACITY, ref capacity);
                 status.RecordsCapacity = capacity;
-                success &= comm.ZkemkeeperObject.GetDeviceStatus(watchAddress, 7, ref capacity);
+                success &= comm.ZkemkeeperObject.GetDeviceStatus(watchAddress, PrintPointLiStatus.STATUS_FINGERPRINT_CAPACITY, ref capacity);
                 status.FingerprintCapacity = capacity;
-                success &= comm.ZkemkeeperObject.GetDeviceStatus(watchAddress, 8, ref capacity);
+                success &= comm.ZkemkeeperObject.GetDeviceStatus(watchAddress, PrintPointLiStatus.STATUS_USERS_CAPACITY, ref capacity);
                 status.UsersCapacity = capacity;
-                success &= comm.ZkemkeeperObject.GetDeviceStatus(watchAddress, 1, ref capacity);
+                success &= comm.ZkemkeeperObject.GetDeviceStatus(watchAddress, PrintPointLiStatus.STATUS_MASTER_OCCUPATION, ref capacity);
                 status.MasterOccupation = capacity;
-                success &= comm.ZkemkeeperObject.GetDeviceStatus(watchAddress, 4, ref capacity);
+                success &= comm.ZkemkeeperObject.GetDeviceStatus(watchAddress, PrintPointLiStatus.STATUS_PASSWORD_OCCUPATION, ref capacity);
                 status.PasswordOccupation = capacity;
-                success &= comm.ZkemkeeperObject.GetDeviceStatus(watchAddress, 3, ref capacity);
+                success &= comm.ZkemkeeperObject.GetDeviceStatus(watchAddress, PrintPointLiStatus.STATUS_FINGERPRINT_OCCUPATION, ref capacity);
                 status.FingerprintOccupation = capacity;
-                success &= comm.ZkemkeeperObject.GetDeviceStatus(watchAddress, 2, ref capacity);
+                success &= comm.ZkemkeeperObject.GetDeviceStatus(watchAddress, PrintPointLiStatus.STATUS_USER_OCCUPATION, ref capacity);
                 status.UserOccupation = capacity;
-                success &= comm.ZkemkeeperObject.GetDeviceStatus(watchAddress, 6, ref capacity);
+                success &= comm.ZkemkeeperObject.GetDeviceStatus(watchAddress, PrintPointLiStatus.STATUS_RECORDS_TOTAL, ref capacity);
                 status.RecordsTotal = capacity;
                 success &= comm.ZkemkeeperObject.GetFirmwareVersion(watchAddress, ref fwVer);
                 status.FirmwareVersion = fwVer;
