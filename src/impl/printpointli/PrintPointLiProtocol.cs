@@ -674,7 +674,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpointli
                     employeeDad.EmployeeID = int.Parse(codigoStr);
                     employeeDad.Name = nome;
                     employeeDad.Password = senha;
-                    employeeDad.IsMaster = privilege == 2;
+                    employeeDad.IsMaster = privilege == MASTER_EMPLOYEE;
                     employeeDad.Pis = pis;
                     employeeDad.Cpf = cpf;
                     // Reads the card number of the user just fetched.
@@ -731,7 +731,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpointli
                         // The card number is staged first, and SSR_SetUserInfoEx then saves it
                         // with the user.
                         sucess = comm.ZkemkeeperObject.SetStrCardNumber(employee.Credential);
-                        sucess &= comm.ZkemkeeperObject.SSR_SetUserInfoEx(watchAddress, employee.EmployeeID.ToString(), employee.Name, employee.Password, employee.IsMaster ? 2 : 0, true, employee.Pis, employee.Cpf);
+                        sucess &= comm.ZkemkeeperObject.SSR_SetUserInfoEx(watchAddress, employee.EmployeeID.ToString(), employee.Name, employee.Password, employee.IsMaster ? MASTER_EMPLOYEE : COMMOM_EMPLOYEE, true, employee.Pis, employee.Cpf);
 
                     }
                     else
