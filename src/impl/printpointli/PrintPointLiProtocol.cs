@@ -480,7 +480,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpointli
             int err = 0, year = 0, month = 0, day = 0, hour = 0, minute = 0, second = 0;
             DateTime start;
             List<MRPRecord_RegistrationMarkingPoint> ret = new List<MRPRecord_RegistrationMarkingPoint>();
-            String dwEnrollNumber = "";
+            String nsr = "";
             String pis = "";
 
             // Opens a fresh connection before reading the log, then moves to the record given by
@@ -495,10 +495,10 @@ namespace org.pelravio.brividex.watchComm.impl.printpointli
             while (true)
             {
                 start = DateTime.Now;
-                while (comm.ZkemkeeperObject.GetAttLogs(watchAddress, out dwEnrollNumber, out pis, out year, out month, out day, out hour, out minute, out second) == true)
+                while (comm.ZkemkeeperObject.GetAttLogs(watchAddress, out nsr, out pis, out year, out month, out day, out hour, out minute, out second) == true)
                 {
                     MRPRecord_RegistrationMarkingPoint record = new MRPRecord_RegistrationMarkingPoint();
-                    record.NSR = dwEnrollNumber;
+                    record.NSR = nsr;
                     record.Pis = pis;
                     // Seconds are dropped on purpose, so every marking time is kept to the minute.
                     record.DateTimeMarkingPoint = new DateTime(year, month, day, hour, minute, 0);
@@ -605,10 +605,10 @@ namespace org.pelravio.brividex.watchComm.impl.printpointli
                 // Tries every finger type. A type the employee lacks just fails and is skipped.
                 foreach (EFingerPrintType efp in Enum.GetValues(typeof(EFingerPrintType)))
                 {
-                    int fingerIndex;
+                    int flag;
                     string fp;
                     int fpLength;
-                    if (comm.ZkemkeeperObject.GetUserTmpExStr_BZ400(watchAddress, employeeID.ToString(), (int)efp, out fingerIndex, out fp, out fpLength))
+                    if (comm.ZkemkeeperObject.GetUserTmpExStr_BZ400(watchAddress, employeeID.ToString(), (int)efp, out flag, out fp, out fpLength))
                     {
                         PrintPointLiFingerPrint fingerPrint = new PrintPointLiFingerPrint();
                         fingerPrint.FingerPrintType = efp;
@@ -669,18 +669,18 @@ namespace org.pelravio.brividex.watchComm.impl.printpointli
                 start = DateTime.Now;
                 while (success = comm.ZkemkeeperObject.SSR_GetAllUserInfoEx(watchAddress, out codigoStr, out nome, out senha, out int privilege, out bool isEnabled, out pis, out cpf))
                 {
-                    PrintPointLiEmployee employeeDad = new PrintPointLiEmployee();
+                    PrintPointLiEmployee employee = new PrintPointLiEmployee();
                     // The device user ID must be numeric, or int.Parse throws.
-                    employeeDad.EmployeeID = int.Parse(codigoStr);
-                    employeeDad.Name = nome;
-                    employeeDad.Password = senha;
-                    employeeDad.IsMaster = privilege == MASTER_EMPLOYEE;
-                    employeeDad.Pis = pis;
-                    employeeDad.Cpf = cpf;
+                    employee.EmployeeID = int.Parse(codigoStr);
+                    employee.Name = nome;
+                    employee.Password = senha;
+                    employee.IsMaster = privilege == MASTER_EMPLOYEE;
+                    employee.Pis = pis;
+                    employee.Cpf = cpf;
                     // Reads the card number of the user just fetched.
-                    employeeDad.Credential = comm.ZkemkeeperObject.get_CardNumber(0).ToString();
+                    employee.Credential = comm.ZkemkeeperObject.get_CardNumber(0).ToString();
 
-                    ret.Add(employeeDad);                    
+                    ret.Add(employee);                    
                 }
                 if (ret.Count != 0)                    
                     break;                    
