@@ -238,7 +238,7 @@ namespace org.pelravio.brividex.watchComm.impl.face
             int index = 0;
             bool commandExecutedSuccessfully;
 
-            foreach (FaceEmployee fernsonelCard in cardQueue)
+            foreach (FaceEmployee employee in cardQueue)
             {
 
                 commandExecutedSuccessfully = false;
@@ -248,15 +248,15 @@ namespace org.pelravio.brividex.watchComm.impl.face
                 //Inclui Empregado
                 if (employeeListActionType == EmployeeListActionType.Include)
                 {
-                    ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).SetStrCardNumber(fernsonelCard.Credential);
+                    ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).SetStrCardNumber(employee.Credential);
 
                     commandExecutedSuccessfully =
                         ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).SSR_SetUserInfo(
                         this.watchAddress,                           //-- Numero de endereço do relogio
-                        fernsonelCard.EmployeeID.ToString(),         //-- EnrollNumber
-                        fernsonelCard.Name,
-                        fernsonelCard.Password,
-                        fernsonelCard.IsMaster ? MASTER_EMPLOYEE : COMMOM_EMPLOYEE, // Nivel Administrador
+                        employee.EmployeeID.ToString(),              //-- EnrollNumber
+                        employee.Name,
+                        employee.Password,
+                        employee.IsMaster ? MASTER_EMPLOYEE : COMMOM_EMPLOYEE, // Nivel Administrador
                         true);                                  //-- True Habilita o Empregado
 
                 }
@@ -268,7 +268,7 @@ namespace org.pelravio.brividex.watchComm.impl.face
                     commandExecutedSuccessfully =
                         ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).SSR_DeleteEnrollDataExt(
                         this.watchAddress,
-                        fernsonelCard.EmployeeID.ToString(),
+                        employee.EmployeeID.ToString(),
                     12);
                 }
 
@@ -308,7 +308,7 @@ namespace org.pelravio.brividex.watchComm.impl.face
                 )
 
             {
-                string n = "";
+                string cardNumber = "";
                 FaceEmployee faceEmployee = new FaceEmployee();
 
                 // int.Parse throws on a non-numeric enroll number, aborting the whole listing.
@@ -316,8 +316,8 @@ namespace org.pelravio.brividex.watchComm.impl.face
                 faceEmployee.Name = name;
                 faceEmployee.Password = password;
                 faceEmployee.IsMaster =  role == MASTER_EMPLOYEE ? true : false;
-                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetStrCardNumber(out n);
-                faceEmployee.Credential = n;
+                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetStrCardNumber(out cardNumber);
+                faceEmployee.Credential = cardNumber;
                 employeeList.Add(faceEmployee);
             }
 
