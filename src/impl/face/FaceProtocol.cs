@@ -382,7 +382,7 @@ namespace org.pelravio.brividex.watchComm.impl.face
                     out templateLen))
                 {
                     FaceFingerPrint f = new FaceFingerPrint();
-                    f.FingerPrintType = (printpoint.EFingerPrintType)item;
+                    f.FingerPrintType = item;
                     f.FingerPrint = templateData;
                     f.EmployeeID = employeeID;
 
@@ -426,7 +426,7 @@ namespace org.pelravio.brividex.watchComm.impl.face
             {
                 FaceLogRecord record = new FaceLogRecord();
 
-                record.EmployeeId = enrollNumber.ToString();
+                record.EmployeeId = enrollNumber;
 
                 record.DateTimeMarkingPoint = new DateTime
                     (year, month, day, hour, minute, second);
@@ -478,7 +478,7 @@ namespace org.pelravio.brividex.watchComm.impl.face
                 50, ref FaceStr, ref TmpLength))
                 VerifyNothingFound();
     
-            return FaceStr.ToString();
+            return FaceStr;
 
         }
 
