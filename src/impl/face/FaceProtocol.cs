@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using org.pelravio.brividex.watchComm.api;
 using org.pelravio.brividex.watchComm.business;
+using org.pelravio.brividex.watchComm.impl.printpointli;
 using Exception = System.Exception;
 
 namespace org.pelravio.brividex.watchComm.impl.face
@@ -172,42 +173,42 @@ namespace org.pelravio.brividex.watchComm.impl.face
 
             // Gets the Records Capacity
             commandExecutedSuccessfully &=
-                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetDeviceStatus(this.watchAddress, 9, ref deviceStatus);
+                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_RECORD_CAPACITY, ref deviceStatus);
             faceStatus.RecordsCapacity = deviceStatus;
 
             // Gets the Records Occupation
             commandExecutedSuccessfully &=
-                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetDeviceStatus(this.watchAddress, 6, ref deviceStatus);
+                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_RECORDS_TOTAL, ref deviceStatus);
             faceStatus.RecordsOccupation = deviceStatus;
 
             // Gets the Fingerprints Capacity
             commandExecutedSuccessfully &=
-                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetDeviceStatus(this.watchAddress, 7, ref deviceStatus);
+                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_FINGERPRINT_CAPACITY, ref deviceStatus);
             faceStatus.FingerprintCapacity = deviceStatus;
 
             // Gets the Occupation of Fingerprints
             commandExecutedSuccessfully &=
-                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetDeviceStatus(this.watchAddress, 3, ref deviceStatus);
+                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_FINGERPRINT_OCCUPATION, ref deviceStatus);
             faceStatus.FingerprintOccupation = deviceStatus;
 
             // Gets the User Capacity
             commandExecutedSuccessfully &=
-                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetDeviceStatus(this.watchAddress, 8, ref deviceStatus);
+                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_USERS_CAPACITY, ref deviceStatus);
             faceStatus.UsersCapacity = deviceStatus;
             
             // Gets the User Occupation
             commandExecutedSuccessfully &=
-                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetDeviceStatus(this.watchAddress, 2, ref deviceStatus);
+                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_USER_OCCUPATION, ref deviceStatus);
             faceStatus.UsersOccupation = deviceStatus;
            
             // Gets the Master Occupation
             commandExecutedSuccessfully &=
-                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetDeviceStatus(this.watchAddress, 1, ref deviceStatus);
+                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_MASTER_OCCUPATION, ref deviceStatus);
             faceStatus.MasterOccupation = deviceStatus;
 
             // Gets the Password Occupancy
             commandExecutedSuccessfully &=
-                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetDeviceStatus(this.watchAddress, 4, ref deviceStatus);
+                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_PASSWORD_OCCUPATION, ref deviceStatus);
             faceStatus.PasswordOccupation = deviceStatus;
            
             // Gets the Firmware Version
