@@ -21,8 +21,8 @@ namespace org.pelravio.brividex.watchComm.impl.face
         public FaceProtocol(IComm comm, int address)
         {
             Comm = comm;
-            // Must be set before any call below, since every method casts comm.ZkemkeeperObject to
-            // zkemkeeper.IZKEM.
+            // Must be set before any call below, since every method calls through
+            // comm.ZkemkeeperObject.
             Comm.Zkemkeeper = true;
             this.watchAddress = address;
             type = WatchProtocolType.Face;
@@ -39,7 +39,7 @@ namespace org.pelravio.brividex.watchComm.impl.face
             DateTime UPDATE_DATE = (DateTime)date;
             bool commandExecutedSuccessfully = false;
 
-            commandExecutedSuccessfully = ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).SetDeviceTime2
+            commandExecutedSuccessfully = comm.ZkemkeeperObject.SetDeviceTime2
                 (
                         this.watchAddress,
                         UPDATE_DATE.Year,
@@ -63,21 +63,21 @@ namespace org.pelravio.brividex.watchComm.impl.face
         {
             bool commandExecutedSuccessfully = false;
             commandExecutedSuccessfully =
-                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).SetSysOption(this.watchAddress, "~DSTF", "1");
+                comm.ZkemkeeperObject.SetSysOption(this.watchAddress, "~DSTF", "1");
 
             // This assignment overwrites the result of the previous identical call, so only the
             // second "~DSTF" result counts.
             commandExecutedSuccessfully = 
-                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).SetSysOption(this.watchAddress, "~DSTF", "1");
+                comm.ZkemkeeperObject.SetSysOption(this.watchAddress, "~DSTF", "1");
 
             commandExecutedSuccessfully &=
-                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).SetSysOption
+                comm.ZkemkeeperObject.SetSysOption
                     (this.watchAddress, "DaylightSavingTimeOn", "1");
             
             // Begin and end are sent as MMddHHmm with each part zero-padded to two digits; the
             // year is dropped, e.g. 3 Nov 00:05 gives "11030005".
             commandExecutedSuccessfully &=
-                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).SetDaylight
+                comm.ZkemkeeperObject.SetDaylight
                  (
                     this.watchAddress,
                     1,
@@ -94,7 +94,7 @@ namespace org.pelravio.brividex.watchComm.impl.face
 
             // Options set above are applied on the device by this refresh, so it must stay last.
             commandExecutedSuccessfully &=
-                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).RefreshOptions(this.watchAddress);
+                comm.ZkemkeeperObject.RefreshOptions(this.watchAddress);
 
             if (!commandExecutedSuccessfully)
                 throw new Exception("An unexpected error occurred.");
@@ -105,11 +105,11 @@ namespace org.pelravio.brividex.watchComm.impl.face
             bool commandExecutedSuccessfully = false;
 
             commandExecutedSuccessfully =
-                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).SetSysOption
+                comm.ZkemkeeperObject.SetSysOption
                     (this.watchAddress, "DaylightSavingTimeOn", "0");
 
             commandExecutedSuccessfully &=
-                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).RefreshOptions(this.watchAddress);
+                comm.ZkemkeeperObject.RefreshOptions(this.watchAddress);
 
             if (!commandExecutedSuccessfully)
                 throw new Exception("An unexpected error occurred.");
@@ -124,7 +124,7 @@ namespace org.pelravio.brividex.watchComm.impl.face
             bool commandExecutedSuccessfully = false;
 
             commandExecutedSuccessfully = 
-                    ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).SetDeviceInfo
+                    comm.ZkemkeeperObject.SetDeviceInfo
                         (this.watchAddress, SET_DEVICE_INFO_1_TO_1, 0);
 
             if (!commandExecutedSuccessfully)
@@ -136,7 +136,7 @@ namespace org.pelravio.brividex.watchComm.impl.face
             bool commandExecutedSuccessfully = false;
 
             commandExecutedSuccessfully =
-                    ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).SetDeviceInfo
+                    comm.ZkemkeeperObject.SetDeviceInfo
                         (this.watchAddress, SET_DEVICE_INFO_1_TO_1, 1);
 
             if (!commandExecutedSuccessfully)
@@ -148,7 +148,7 @@ namespace org.pelravio.brividex.watchComm.impl.face
             bool commandExecutedSuccessfully = false;
 
             commandExecutedSuccessfully =
-                    ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).ClearAdministrators(this.watchAddress);
+                    comm.ZkemkeeperObject.ClearAdministrators(this.watchAddress);
 
             if (!commandExecutedSuccessfully)
                 throw new Exception("An unexpected error occurred.");
@@ -173,52 +173,52 @@ namespace org.pelravio.brividex.watchComm.impl.face
 
             // Gets the Records Capacity
             commandExecutedSuccessfully &=
-                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_RECORD_CAPACITY, ref deviceStatus);
+                comm.ZkemkeeperObject.GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_RECORD_CAPACITY, ref deviceStatus);
             faceStatus.RecordsCapacity = deviceStatus;
 
             // Gets the Records Occupation
             commandExecutedSuccessfully &=
-                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_RECORDS_TOTAL, ref deviceStatus);
+                comm.ZkemkeeperObject.GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_RECORDS_TOTAL, ref deviceStatus);
             faceStatus.RecordsOccupation = deviceStatus;
 
             // Gets the Fingerprints Capacity
             commandExecutedSuccessfully &=
-                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_FINGERPRINT_CAPACITY, ref deviceStatus);
+                comm.ZkemkeeperObject.GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_FINGERPRINT_CAPACITY, ref deviceStatus);
             faceStatus.FingerprintCapacity = deviceStatus;
 
             // Gets the Occupation of Fingerprints
             commandExecutedSuccessfully &=
-                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_FINGERPRINT_OCCUPATION, ref deviceStatus);
+                comm.ZkemkeeperObject.GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_FINGERPRINT_OCCUPATION, ref deviceStatus);
             faceStatus.FingerprintOccupation = deviceStatus;
 
             // Gets the User Capacity
             commandExecutedSuccessfully &=
-                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_USERS_CAPACITY, ref deviceStatus);
+                comm.ZkemkeeperObject.GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_USERS_CAPACITY, ref deviceStatus);
             faceStatus.UsersCapacity = deviceStatus;
             
             // Gets the User Occupation
             commandExecutedSuccessfully &=
-                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_USER_OCCUPATION, ref deviceStatus);
+                comm.ZkemkeeperObject.GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_USER_OCCUPATION, ref deviceStatus);
             faceStatus.UsersOccupation = deviceStatus;
            
             // Gets the Master Occupation
             commandExecutedSuccessfully &=
-                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_MASTER_OCCUPATION, ref deviceStatus);
+                comm.ZkemkeeperObject.GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_MASTER_OCCUPATION, ref deviceStatus);
             faceStatus.MasterOccupation = deviceStatus;
 
             // Gets the Password Occupancy
             commandExecutedSuccessfully &=
-                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_PASSWORD_OCCUPATION, ref deviceStatus);
+                comm.ZkemkeeperObject.GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_PASSWORD_OCCUPATION, ref deviceStatus);
             faceStatus.PasswordOccupation = deviceStatus;
            
             // Gets the Firmware Version
             commandExecutedSuccessfully &=
-                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetFirmwareVersion(this.watchAddress, ref firmwareVersion);
+                comm.ZkemkeeperObject.GetFirmwareVersion(this.watchAddress, ref firmwareVersion);
             faceStatus.FirmwareVersion = firmwareVersion;
 
             // Gets the Device Date/Time.
             commandExecutedSuccessfully &=
-                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetDeviceTime(this.watchAddress, ref year, ref month, ref day, ref hour, ref minute, ref second);
+                comm.ZkemkeeperObject.GetDeviceTime(this.watchAddress, ref year, ref month, ref day, ref hour, ref minute, ref second);
             // If the time read fails, year, month and day stay 0 and this constructor throws
             // ArgumentOutOfRangeException before the generic failure check.
             faceStatus.DeviceDateTime = new DateTime(year, month, day, hour, minute, second);
@@ -249,10 +249,10 @@ namespace org.pelravio.brividex.watchComm.impl.face
                 //Inclui Empregado
                 if (employeeListActionType == EmployeeListActionType.Include)
                 {
-                    ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).SetStrCardNumber(employee.Credential);
+                    comm.ZkemkeeperObject.SetStrCardNumber(employee.Credential);
 
                     commandExecutedSuccessfully =
-                        ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).SSR_SetUserInfo(
+                        comm.ZkemkeeperObject.SSR_SetUserInfo(
                         this.watchAddress,                           //-- Numero de endereço do relogio
                         employee.EmployeeID.ToString(),              //-- EnrollNumber
                         employee.Name,
@@ -267,7 +267,7 @@ namespace org.pelravio.brividex.watchComm.impl.face
                     // Any action other than Include deletes the employee's enroll data; the first
                     // failure stops the loop, leaving earlier employees already changed.
                     commandExecutedSuccessfully =
-                        ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).SSR_DeleteEnrollDataExt(
+                        comm.ZkemkeeperObject.SSR_DeleteEnrollDataExt(
                         this.watchAddress,
                         employee.EmployeeID.ToString(),
                     12);
@@ -294,12 +294,12 @@ namespace org.pelravio.brividex.watchComm.impl.face
 
             // ReadAllUserID loads the user list into the COM object's buffer, which
             // SSR_GetAllUserInfo then walks until it returns false.
-            commandExecutedSuccessfully = ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).ReadAllUserID(this.watchAddress);
+            commandExecutedSuccessfully = comm.ZkemkeeperObject.ReadAllUserID(this.watchAddress);
 
             if (!commandExecutedSuccessfully)
                 throw new Exception("An unexpected error occurred.");
 
-            while (((zkemkeeper.IZKEM)comm.ZkemkeeperObject).SSR_GetAllUserInfo
+            while (comm.ZkemkeeperObject.SSR_GetAllUserInfo
                     (this.watchAddress,
                      out employeeID,
                      out name,
@@ -317,7 +317,7 @@ namespace org.pelravio.brividex.watchComm.impl.face
                 faceEmployee.Name = name;
                 faceEmployee.Password = password;
                 faceEmployee.IsMaster =  role == MASTER_EMPLOYEE ? true : false;
-                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetStrCardNumber(out cardNumber);
+                comm.ZkemkeeperObject.GetStrCardNumber(out cardNumber);
                 faceEmployee.Credential = cardNumber;
                 employeeList.Add(faceEmployee);
             }
@@ -339,7 +339,7 @@ namespace org.pelravio.brividex.watchComm.impl.face
             {
 
                 commandExecutedSuccessfully =
-                    ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).SetUserTmpExStr(
+                    comm.ZkemkeeperObject.SetUserTmpExStr(
                     this.watchAddress,
                     employeeID.ToString(),
                     (int)fingerPrintType,                            //-- Indice da digital
@@ -349,7 +349,7 @@ namespace org.pelravio.brividex.watchComm.impl.face
             }
             else
                 commandExecutedSuccessfully =
-                    ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).SSR_DelUserTmpExt(
+                    comm.ZkemkeeperObject.SSR_DelUserTmpExt(
                     this.watchAddress,
                     employeeID.ToString(),
                     (int)fingerPrintType);
@@ -374,7 +374,7 @@ namespace org.pelravio.brividex.watchComm.impl.face
             // skipped, so an empty list means no templates.
             foreach (printpoint.EFingerPrintType item in Enum.GetValues(typeof(printpoint.EFingerPrintType)))
             {
-                if (((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetUserTmpExStr(
+                if (comm.ZkemkeeperObject.GetUserTmpExStr(
                     this.watchAddress,
                     employeeID.ToString(),
                     (int)item,                            //-- Indice da digital
@@ -410,10 +410,10 @@ namespace org.pelravio.brividex.watchComm.impl.face
 
             string enrollNumber = "";
 
-            if (!((zkemkeeper.IZKEM)comm.ZkemkeeperObject).ReadGeneralLogData(this.watchAddress))
+            if (!comm.ZkemkeeperObject.ReadGeneralLogData(this.watchAddress))
                 VerifyNothingFound();
 
-            while (((zkemkeeper.IZKEM)comm.ZkemkeeperObject).SSR_GetGeneralLogData(this.watchAddress,
+            while (comm.ZkemkeeperObject.SSR_GetGeneralLogData(this.watchAddress,
                 out enrollNumber,
                 out verifyMode,
                 out inOutMode,
@@ -455,7 +455,7 @@ namespace org.pelravio.brividex.watchComm.impl.face
             bool commandExecutedSuccessfully = false;
 
             commandExecutedSuccessfully =
-                ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).ClearGLog(this.watchAddress);
+                comm.ZkemkeeperObject.ClearGLog(this.watchAddress);
 
             if (!commandExecutedSuccessfully)
                 throw new Exception("An unexpected error occurred.");
@@ -475,7 +475,7 @@ namespace org.pelravio.brividex.watchComm.impl.face
             string FaceStr = "";  
             int TmpLength = 0;       
            
-            if (!((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetUserFaceStr(this.watchAddress, employeeID.ToString(), 
+            if (!comm.ZkemkeeperObject.GetUserFaceStr(this.watchAddress, employeeID.ToString(), 
                 50, ref FaceStr, ref TmpLength))
                 VerifyNothingFound();
     
@@ -488,7 +488,7 @@ namespace org.pelravio.brividex.watchComm.impl.face
             bool commandExecutedSuccessfully = false;
 
             // Face index 50 is used for both reading and writing the face template.
-            commandExecutedSuccessfully = ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).SetUserFaceStr
+            commandExecutedSuccessfully = comm.ZkemkeeperObject.SetUserFaceStr
                     (this.watchAddress, employeeID.ToString(), 50, faceTemplate, faceTemplate.Length);
 
             if (!commandExecutedSuccessfully)
@@ -500,7 +500,7 @@ namespace org.pelravio.brividex.watchComm.impl.face
         {
             bool commandExecutedSuccessfully = false;
 
-            commandExecutedSuccessfully = ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).DelUserFace(
+            commandExecutedSuccessfully = comm.ZkemkeeperObject.DelUserFace(
                 this.watchAddress, employeeID.ToString(), 50);
             if (!commandExecutedSuccessfully)
                 throw new Exception("An unexpected error occurred.");
@@ -513,7 +513,7 @@ namespace org.pelravio.brividex.watchComm.impl.face
         private void VerifyNothingFound()
         {
             int err = 0;
-            ((zkemkeeper.IZKEM)comm.ZkemkeeperObject).GetLastError(ref err);
+            comm.ZkemkeeperObject.GetLastError(ref err);
             if (err != 0)
                 throw new Exception("An unexpected error occurred.");
         }
