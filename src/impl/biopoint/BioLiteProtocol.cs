@@ -380,9 +380,9 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
         /// </summary>
         public override CardCollection getCard()
         {
-            int pwd = 0;
+            int enrollNumber = 0;
             string name = "";
-            string empty = "";
+            string password = "";
             int Privil = 0;
             bool enabled = false;
             
@@ -390,17 +390,17 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
 
             if(((IZKEM)this.comm.ZkemkeeperObject).ReadAllUserID(this.watchAddress))
             {
-                bool SSR = ((IZKEM)this.comm.ZkemkeeperObject).GetAllUserInfo(this.watchAddress, ref pwd, ref name, ref empty, ref Privil, ref enabled);
-                while(SSR)
+                bool hasUser = ((IZKEM)this.comm.ZkemkeeperObject).GetAllUserInfo(this.watchAddress, ref enrollNumber, ref name, ref password, ref Privil, ref enabled);
+                while(hasUser)
                 {
                    Card MyCard = new Card();
 
- 	                MyCard.Code = Convert.ToString(pwd);
+ 	                MyCard.Code = Convert.ToString(enrollNumber);
                     MyCard.Name = name;
                     MyCard.IsMaster = Privil == Convert.ToInt32(TypeMasterCard.Master);
                     CardCollection.Add(MyCard);
 
-                    SSR = ((IZKEM)this.comm.ZkemkeeperObject).GetAllUserInfo(this.watchAddress, ref pwd, ref name, ref empty, ref Privil, ref enabled);
+                    hasUser = ((IZKEM)this.comm.ZkemkeeperObject).GetAllUserInfo(this.watchAddress, ref enrollNumber, ref name, ref password, ref Privil, ref enabled);
                 }
             } 
 
