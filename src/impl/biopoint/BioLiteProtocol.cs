@@ -4,7 +4,6 @@ using org.pelravio.brividex.watchComm.api;
 using org.pelravio.brividex.watchComm.business;
 using org.pelravio.brividex.watchComm.impl.biolite;
 using org.pelravio.brividex.watchComm.impl.printpointli;
-using zkemkeeper;
 
 namespace org.pelravio.brividex.watchComm.impl.biopoint
 {
@@ -39,36 +38,36 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
 
             // The one sStatus variable is reused, so a failed read leaves the previous value in
             // it.
-            isGo &= ((IZKEM)this.comm.ZkemkeeperObject).GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_RECORD_CAPACITY, ref sStatus);
+            isGo &= this.comm.ZkemkeeperObject.GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_RECORD_CAPACITY, ref sStatus);
             BLS.RecordsCapacity = sStatus;
 
-            isGo &= ((IZKEM)this.comm.ZkemkeeperObject).GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_RECORDS_TOTAL, ref sStatus);
+            isGo &= this.comm.ZkemkeeperObject.GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_RECORDS_TOTAL, ref sStatus);
             BLS.RecordsOccupation = sStatus;
 
-            isGo &= ((IZKEM)this.comm.ZkemkeeperObject).GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_FINGERPRINT_CAPACITY, ref sStatus);
+            isGo &= this.comm.ZkemkeeperObject.GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_FINGERPRINT_CAPACITY, ref sStatus);
             BLS.FingerprintCapacity = sStatus;
 
-            isGo &= ((IZKEM)this.comm.ZkemkeeperObject).GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_FINGERPRINT_OCCUPATION, ref sStatus);
+            isGo &= this.comm.ZkemkeeperObject.GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_FINGERPRINT_OCCUPATION, ref sStatus);
             BLS.FingerprintOccupation = sStatus;
 
-            isGo &= ((IZKEM)this.comm.ZkemkeeperObject).GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_USERS_CAPACITY, ref sStatus);
+            isGo &= this.comm.ZkemkeeperObject.GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_USERS_CAPACITY, ref sStatus);
             BLS.UsersCapacity = sStatus;
 
-            isGo &= ((IZKEM)this.comm.ZkemkeeperObject).GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_USER_OCCUPATION, ref sStatus);
+            isGo &= this.comm.ZkemkeeperObject.GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_USER_OCCUPATION, ref sStatus);
             BLS.UsersOccupation = sStatus;
 
-            isGo &= ((IZKEM)this.comm.ZkemkeeperObject).GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_MASTER_OCCUPATION, ref sStatus);
+            isGo &= this.comm.ZkemkeeperObject.GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_MASTER_OCCUPATION, ref sStatus);
             BLS.MasterOccupation = sStatus;
 
-            isGo &= ((IZKEM)this.comm.ZkemkeeperObject).GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_PASSWORD_OCCUPATION, ref sStatus);
+            isGo &= this.comm.ZkemkeeperObject.GetDeviceStatus(this.watchAddress, PrintPointLiStatus.STATUS_PASSWORD_OCCUPATION, ref sStatus);
             BLS.PasswordOccupation = sStatus;
 
-            isGo &= ((IZKEM)this.comm.ZkemkeeperObject).GetFirmwareVersion(this.watchAddress, ref sFirmwareVersion);
+            isGo &= this.comm.ZkemkeeperObject.GetFirmwareVersion(this.watchAddress, ref sFirmwareVersion);
             BLS.FirmwareVersion = sFirmwareVersion;
 
             // A failed time read leaves zeros, and a DateTime built from year 0 throws before the
             // isGo check runs.
-            isGo &= ((IZKEM)this.comm.ZkemkeeperObject).GetDeviceTime(this.watchAddress, ref intYear, ref intMonth, ref intDay, ref intHour, ref intMinute, ref intSecond);
+            isGo &= this.comm.ZkemkeeperObject.GetDeviceTime(this.watchAddress, ref intYear, ref intMonth, ref intDay, ref intHour, ref intMinute, ref intSecond);
             BLS.DeviceDateTime = new DateTime(intYear, intMonth, intDay, intHour, intMinute, intSecond);
 
             if (!isGo)
@@ -92,7 +91,7 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
             if(!date.HasValue)
                 throw new ArgumentNullException();
 
-            isGo = ((IZKEM)this.comm.ZkemkeeperObject).SetDeviceTime2(watchAddress,
+            isGo = this.comm.ZkemkeeperObject.SetDeviceTime2(watchAddress,
                                                                date.Value.Year,
                                                                date.Value.Month,
                                                                date.Value.Day,
@@ -119,7 +118,7 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
                          dstEnd.Value.Hour.ToString("00") +
                          dstEnd.Value.Minute.ToString("00");
 
-                isGo = ((IZKEM)this.comm.ZkemkeeperObject).SetDaylight(watchAddress, 1, _begin, _end);
+                isGo = this.comm.ZkemkeeperObject.SetDaylight(watchAddress, 1, _begin, _end);
 
                 if (!isGo)
                     throw new InvalidOperationException("Watch has returned an Invalid Message response for this attempt");
@@ -145,7 +144,7 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
             BioLiteConcretePunchMessage punch = null;
             ArrayList punches = new ArrayList();
 
-            if (((IZKEM)this.comm.ZkemkeeperObject).ReadGeneralLogData(this.watchAddress))
+            if (this.comm.ZkemkeeperObject.ReadGeneralLogData(this.watchAddress))
             {
                 int sEnrollNumber = 0;
                 int sVerifyMode = 0;
@@ -153,7 +152,7 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
                 string sTimeString = "";
                 bool hasCollect = false;
 
-                hasCollect = ((IZKEM)this.comm.ZkemkeeperObject).GetGeneralLogDataStr(this.WatchAddress,
+                hasCollect = this.comm.ZkemkeeperObject.GetGeneralLogDataStr(this.WatchAddress,
                                                               ref sEnrollNumber,
                                                               ref sVerifyMode,
                                                               ref sInOutMode,
@@ -166,7 +165,7 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
                     punch.Date = Convert.ToDateTime(sTimeString);
                     punch.ID = Convert.ToUInt64(sEnrollNumber);
                     punches.Add(punch);
-                    hasCollect = ((IZKEM)this.comm.ZkemkeeperObject).GetGeneralLogDataStr(this.WatchAddress,
+                    hasCollect = this.comm.ZkemkeeperObject.GetGeneralLogDataStr(this.WatchAddress,
                                                                   ref sEnrollNumber,
                                                                   ref sVerifyMode,
                                                                   ref sInOutMode,
@@ -219,7 +218,7 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
         public override void Activation(bool active, bool controlled)
         {
 
-            bool ret = ((IZKEM)this.comm.ZkemkeeperObject).EnableDevice(watchAddress, active);
+            bool ret = this.comm.ZkemkeeperObject.EnableDevice(watchAddress, active);
 
             if (!ret)
                 throw new System.InvalidOperationException("Watch has returned an Invalid Message response for this attempt");
@@ -240,7 +239,7 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
         /// </summary>
         public override void ClearProgramming(TypeClearProgramming ClearProgramming)
         {
-            if (!((IZKEM)this.comm.ZkemkeeperObject).ClearKeeperData(this.watchAddress))
+            if (!this.comm.ZkemkeeperObject.ClearKeeperData(this.watchAddress))
                 throw new InvalidOperationException("Watch has returned an Invalid Message response for this attempt");
         }
 
@@ -262,7 +261,7 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
 
             // The user is written first because the fingerprint templates below are stored under
             // that user's enroll number.
-            bool ret = ((IZKEM)this.comm.ZkemkeeperObject).SetUserInfo(watchAddress,
+            bool ret = this.comm.ZkemkeeperObject.SetUserInfo(watchAddress,
                                                                  Convert.ToInt32(myCard.Code),
                                                                  myCard.Name,
                                                                  Convert.ToString(myCard.PassWord),
@@ -282,14 +281,14 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
                     // stay on the device.
                     foreach (Template item in myCard.Template)
                     {
-                        ((IZKEM)this.comm.ZkemkeeperObject).DelUserTmp(watchAddress,
+                        this.comm.ZkemkeeperObject.DelUserTmp(watchAddress,
                                                                  Convert.ToInt32(myCard.Code),
                                                                  Convert.ToInt32(item.DedoDigital)
                                                                  );
 
-                        ((IZKEM)this.comm.ZkemkeeperObject).FPTempConvertStr(item.Digital, ref tmpData, ref tmpLength);
+                        this.comm.ZkemkeeperObject.FPTempConvertStr(item.Digital, ref tmpData, ref tmpLength);
 
-                        ret = ((IZKEM)this.comm.ZkemkeeperObject).SetUserTmpStr(watchAddress,
+                        ret = this.comm.ZkemkeeperObject.SetUserTmpStr(watchAddress,
                                                                  Convert.ToInt32(myCard.Code),
                                                                  Convert.ToInt32(item.DedoDigital),
                                                                  tmpData);
@@ -366,7 +365,7 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
             bool retCleanData;
 
             // Clears only the punch log; users and templates stay on the device.
-            retCleanData = ((IZKEM)this.comm.ZkemkeeperObject).ClearGLog(this.watchAddress);
+            retCleanData = this.comm.ZkemkeeperObject.ClearGLog(this.watchAddress);
 
 
             if (!retCleanData)
@@ -388,9 +387,9 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
             
             CardCollection CardCollection =  new CardCollection();
 
-            if(((IZKEM)this.comm.ZkemkeeperObject).ReadAllUserID(this.watchAddress))
+            if(this.comm.ZkemkeeperObject.ReadAllUserID(this.watchAddress))
             {
-                bool hasUser = ((IZKEM)this.comm.ZkemkeeperObject).GetAllUserInfo(this.watchAddress, ref enrollNumber, ref name, ref password, ref Privil, ref enabled);
+                bool hasUser = this.comm.ZkemkeeperObject.GetAllUserInfo(this.watchAddress, ref enrollNumber, ref name, ref password, ref Privil, ref enabled);
                 while(hasUser)
                 {
                    Card MyCard = new Card();
@@ -400,7 +399,7 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
                     MyCard.IsMaster = Privil == Convert.ToInt32(TypeMasterCard.Master);
                     CardCollection.Add(MyCard);
 
-                    hasUser = ((IZKEM)this.comm.ZkemkeeperObject).GetAllUserInfo(this.watchAddress, ref enrollNumber, ref name, ref password, ref Privil, ref enabled);
+                    hasUser = this.comm.ZkemkeeperObject.GetAllUserInfo(this.watchAddress, ref enrollNumber, ref name, ref password, ref Privil, ref enabled);
                 }
             } 
 
