@@ -13,7 +13,7 @@ using Watch = org.pelravio.brividex.watchComm.impl.WatchComm;
 namespace WatchComm.Tests
 {
 	/// <summary>
-	/// BioPoint, MicroPoint and MiniPoint jobs through WatchComm and the stand-in clock.
+	/// BioPoint, MicroPoint and MiniPoint operations through WatchComm and the stand-in clock.
 	/// </summary>
 	public class BioPointTests : IDisposable
 	{
@@ -57,7 +57,7 @@ namespace WatchComm.Tests
 			return Bytes(0x34, 0x12, 0, 0, 0, 0, 0, 0, 0x05, 0x03, 0x25, 0x08, minute, 0x01);
 		}
 
-		#region Job 1: date, time and DST
+		#region Date, time and DST
 
 		[Fact]
 		public void SetDateTimeAndDSTSendsDateAndDSTDays()
@@ -94,7 +94,7 @@ namespace WatchComm.Tests
 
 		#endregion
 
-		#region Job 2: status
+		#region Status
 
 		[Fact]
 		public void GetStatusParsesTheReplyAndGetOldStatusTakesItsReply()
@@ -120,7 +120,7 @@ namespace WatchComm.Tests
 
 		#endregion
 
-		#region Job 4: memory and card format
+		#region Memory and card format
 
 		[Fact]
 		public void GetMemoryFormatAndInquiryCardFormatParseTheReplies()
@@ -142,7 +142,7 @@ namespace WatchComm.Tests
 
 		#endregion
 
-		#region Job 5: collect punches
+		#region Collect punches
 
 		[Fact]
 		public void CollectionCommandsReadPunchesAndMoveThePointer()
@@ -186,7 +186,7 @@ namespace WatchComm.Tests
 
 		#endregion
 
-		#region Job 11: card list
+		#region Card list
 
 		[Fact]
 		public void SetCardListSendsEachCardWithItsTicketAndRemoveItemSendsTheCode()
@@ -210,7 +210,7 @@ namespace WatchComm.Tests
 
 		#endregion
 
-		#region Job 12: alternative codes
+		#region Alternative codes
 
 		[Fact]
 		public void AlternativeCodesAreSetAndRemoved()
@@ -226,7 +226,7 @@ namespace WatchComm.Tests
 
 		#endregion
 
-		#region Job 14: master
+		#region Master
 
 		[Fact]
 		public void MasterSendsIdPasswordAndPermissions()
@@ -240,7 +240,7 @@ namespace WatchComm.Tests
 
 		#endregion
 
-		#region Job 15: card reader format and encryption
+		#region Card reader format and encryption
 
 		[Fact]
 		public void ConfigureCardSendsTheFormatAndCardEncryptionTheKeys()
@@ -267,7 +267,7 @@ namespace WatchComm.Tests
 
 		#endregion
 
-		#region Job 16: punch and access behaviour
+		#region Punch and access behaviour
 
 		[Fact]
 		public void PunchAndAccessSettingsAreSent()
@@ -297,7 +297,7 @@ namespace WatchComm.Tests
 
 		#endregion
 
-		#region Job 17: biometric readers
+		#region Biometric readers
 
 		[Fact]
 		public void ProgramBiometricReaderUseSendsBothReaders()
@@ -311,7 +311,7 @@ namespace WatchComm.Tests
 
 		#endregion
 
-		#region Job 18: messages
+		#region Messages
 
 		[Fact]
 		public void ConfigureMessageSendsTypeCodeActionsAndText()
@@ -326,7 +326,7 @@ namespace WatchComm.Tests
 
 		#endregion
 
-		#region Job 19: holidays, shift tables, journeys and alarm rings
+		#region Holidays, shift tables, journeys and alarm rings
 
 		[Fact]
 		public void SchedulesAreSent()
@@ -365,7 +365,7 @@ namespace WatchComm.Tests
 
 		#endregion
 
-		#region Job 20: memory format
+		#region Memory format
 
 		[Fact]
 		public void SetMemoryFormatSendsTheLayout()
@@ -386,7 +386,7 @@ namespace WatchComm.Tests
 
 		#endregion
 
-		#region Jobs 21 and 22: BioPoint fingerprints
+		#region BioPoint fingerprints
 
 		[Fact]
 		public void BioPointFingerprintsAreIncludedAndExcluded()
@@ -423,7 +423,7 @@ namespace WatchComm.Tests
 
 		#endregion
 
-		#region Jobs 26 and 32: clear programming, empty message
+		#region Clear programming, empty message
 
 		[Fact]
 		public void ClearProgrammingSendsTheKind()
