@@ -116,11 +116,11 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
 
 			for(int i=0; i < GetCardNumberInThisMessage() ; i++)
 			{
-				string president="99";
+				string prefix="99";
 				PrintPointEmployee card = _cardVector[i];
 
 				//Pis: six BCD bytes, most significant first; the "99" byte is skipped
-				byte[] dataAux=Util.Int64ToBCD(long.Parse(president + card.Pis));
+				byte[] dataAux=Util.Int64ToBCD(long.Parse(prefix + card.Pis));
 				Array.Reverse(dataAux);
 				for(int j=1;j<7;j++)
 				{
@@ -136,7 +136,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
 				//password: three BCD bytes, most significant first
 				if(_usesPassword)
 				{
-					dataAux=Util.Int64ToBCD(long.Parse((president+card.Password)));
+					dataAux=Util.Int64ToBCD(long.Parse((prefix+card.Password)));
 					data[index++] = dataAux[2];
 					data[index++] = dataAux[1];
 					data[index++] = dataAux[0];

@@ -98,14 +98,14 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
 
 			for(int i=0; i < GetCardNumberInThisMessage() ; i++)
 			{
-				string president="99";
+				string prefix="99";
                 PrintPointEmployee card = _cardVector[i];
 
 				//Pis
 				byte[] dataAux=new byte[6];
 				// Prefixing "99" keeps leading zeros of Pis in the BCD value; after the reverse,
 				// bytes 1 to 6 are copied, assuming Int64ToBCD returns at least seven bytes.
-				dataAux=Util.Int64ToBCD(long.Parse(president + card.Pis));
+				dataAux=Util.Int64ToBCD(long.Parse(prefix + card.Pis));
 				Array.Reverse(dataAux);
 				for(int j=1;j<7;j++)
 				{
@@ -124,7 +124,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
 				dataAux=new byte[4];
 				// The "99" prefix keeps leading zeros; only the three low BCD bytes are sent, high
 				// byte first.
-				dataAux=Util.Int64ToBCD(long.Parse((president+card.Password)));
+				dataAux=Util.Int64ToBCD(long.Parse((prefix+card.Password)));
 				data[index++] = dataAux[2];
 				data[index++] = dataAux[1];
 				data[index++] = dataAux[0];
@@ -134,7 +134,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                 dataAux = new byte[4];
                 // Cost center is zero-padded to six digits so it fills exactly the three BCD bytes
                 // written below.
-                dataAux = Util.Int64ToBCD(long.Parse((president + card.CostCenter.ToString().PadLeft(6, char.Parse("0")))));
+                dataAux = Util.Int64ToBCD(long.Parse((prefix + card.CostCenter.ToString().PadLeft(6, char.Parse("0")))));
                 data[index++] = dataAux[2];
                 data[index++] = dataAux[1];
                 data[index++] = dataAux[0];
