@@ -125,7 +125,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
             {
                 // The "99" prefix keeps leading zeros when the text is parsed as a number; the
                 // prefix byte is then skipped by starting each copy at index 1.
-                string iSoCode = "99";
+                string prefix = "99";
                 byte[] convert;
                 Credential credential = _credentialVector[i];
                 // Each card code is padded or cut to exactly the credential size, and this
@@ -137,7 +137,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                 if(_credentialSize > 16)
                 {
                     convert = new byte[6];
-                    convert = Util.Int64ToBCD(long.Parse(iSoCode + credential.CardCode.Substring(0, 10)));
+                    convert = Util.Int64ToBCD(long.Parse(prefix + credential.CardCode.Substring(0, 10)));
                     System.Array.Reverse(convert);
                     for (int j = 1; j < 6; j++)
                     {
@@ -145,7 +145,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                     }
 
                     convert = new byte[(_credentialSize / 2) - 4];
-                    convert = Util.Int64ToBCD(long.Parse(iSoCode + credential.CardCode.Substring(10)));
+                    convert = Util.Int64ToBCD(long.Parse(prefix + credential.CardCode.Substring(10)));
                     System.Array.Reverse(convert);
                     for (int k = 1; k < (_credentialSize / 2) - 4; k++)
                     {
@@ -155,7 +155,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                 else
                 {
                     convert = new byte[(_credentialSize / 2) + 1];
-                    convert = Util.Int64ToBCD(long.Parse(iSoCode + credential.CardCode));
+                    convert = Util.Int64ToBCD(long.Parse(prefix + credential.CardCode));
                     System.Array.Reverse(convert);
                     for (int j = 1; j < (_credentialSize / 2) + 1; j++)
                     {
@@ -165,7 +165,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
 
                 convert = new byte[7];
                 // The PIS is written as 6 BCD bytes after the card code.
-                convert = Util.Int64ToBCD(long.Parse(iSoCode + credential.Pis));
+                convert = Util.Int64ToBCD(long.Parse(prefix + credential.Pis));
                 System.Array.Reverse(convert);
                 for (int j = 1; j < 7; j++)
                 {
