@@ -99,7 +99,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
             int position = 0;
             // The buffer is exactly twelve bytes: 4 + 4 + 2 + 2, written in this order with no
             // separators.
-            byte[] registerRecievedsInBytes = new byte[this.GetSize()];
+            byte[] data = new byte[this.GetSize()];
             byte[] field = new byte[5];
             // The "99" prefix keeps leading zero digits in the number, so the BCD conversion gives
             // a fixed width that the byte picks below rely on.
@@ -114,20 +114,20 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
             // The bytes are copied from the highest index down, which suggests Int64ToBCD returns
             // the least significant pair at index 0. The copy reverses that into the order the
             // terminal reads.
-            registerRecievedsInBytes[position++] = field[3];
-            registerRecievedsInBytes[position++] = field[2];
-            registerRecievedsInBytes[position++] = field[1];
-            registerRecievedsInBytes[position++] = field[0];
+            data[position++] = field[3];
+            data[position++] = field[2];
+            data[position++] = field[1];
+            data[position++] = field[0];
 
             //Concatenando a propriedade FileSize
             field = new byte[5];
             // A size with more than eight digits shifts its high digits into the dropped byte, so
             // the value sent is the size modulo 100000000.
             field = Util.Int64ToBCD(Int64.Parse(aux + FileSize.ToString().PadLeft(8, char.Parse("0"))));
-            registerRecievedsInBytes[position++] = field[3];
-            registerRecievedsInBytes[position++] = field[2];
-            registerRecievedsInBytes[position++] = field[1];
-            registerRecievedsInBytes[position++] = field[0];
+            data[position++] = field[3];
+            data[position++] = field[2];
+            data[position++] = field[1];
+            data[position++] = field[0];
 
             //Concatenando a propriedade BlocksQuantity
             field = new byte[3];
@@ -135,18 +135,18 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
             // must therefore fit in four decimal digits, since a six-digit pad leaves two digits
             // in the dropped byte.
             field = Util.Int64ToBCD(Int64.Parse(aux + BlocksQuantity.ToString().PadLeft(6, char.Parse("0"))));
-            registerRecievedsInBytes[position++] = field[1];
-            registerRecievedsInBytes[position++] = field[0];
+            data[position++] = field[1];
+            data[position++] = field[0];
 
             //Concatenando a propriedade BlockSize
             field = new byte[3];
             // BlockSize above 9999 loses its high digits, just as BlocksQuantity does. Example:
             // 512 is sent as 05 12.
             field = Util.Int64ToBCD(Int64.Parse(aux + BlockSize.ToString().PadLeft(6, char.Parse("0"))));
-            registerRecievedsInBytes[position++] = field[1];
-            registerRecievedsInBytes[position++] = field[0];
+            data[position++] = field[1];
+            data[position++] = field[0];
 
-            return registerRecievedsInBytes;
+            return data;
         }
 
         /// <summary>
