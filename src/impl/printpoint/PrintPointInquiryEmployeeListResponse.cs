@@ -31,22 +31,22 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
             string Name = "";
             string Password = "";
             byte[] bkTemp;
-            int bytesLength;
+            int employeeCount;
             int i = 0;
             int dataIndex = 1;
             int j;
 
             byte[] byteData = new byte[1];
             byteData[0] =  data[dataIndex++];
-            bytesLength = int.Parse(Util.BCDtoInt32(byteData).ToString());
+            employeeCount = int.Parse(Util.BCDtoInt32(byteData).ToString());
             // Rejects a count whose records would run past the end of the buffer before any byte
             // is read. For example, 2 employees need 122 bytes after the count.
-            if (bytesLength < 0 || (long)bytesLength * 61 > data.Length - dataIndex)
+            if (employeeCount < 0 || (long)employeeCount * 61 > data.Length - dataIndex)
             {
                 throw new ArgumentException("Invalid employee list length.");
             }
 
-            for (i = 0; i < bytesLength; i++)
+            for (i = 0; i < employeeCount; i++)
             {
                 bkTemp = new Byte[6];
                 bkTemp[5] = data[dataIndex++];
