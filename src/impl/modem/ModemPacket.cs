@@ -210,18 +210,18 @@ namespace org.pelravio.brividex.watchComm.impl.modem
 			String s = "";
 			for(int c=1; c<=4; c++)
 				s += System.Text.Encoding.Default.GetString(new byte[] {packet[i++]});
-			int iHexLength = (Int32.Parse(s));
+			int dataLength = (Int32.Parse(s));
 			// At least 3 bytes must remain after the payload for the checksum digits. Non-digit
 			// length text throws in Int32.Parse.
-			if (iHexLength < 0 || iHexLength > packet.Length - i - 3)
+			if (dataLength < 0 || dataLength > packet.Length - i - 3)
 			{
 				throw new ArgumentException("Invalid packet data length.");
 			}
 			// A zero length leaves Data unset.
-			if (iHexLength > 0)
+			if (dataLength > 0)
 			{
-				byte[] bkData = new byte[iHexLength];
-				for(int c=0; c<iHexLength; c++)
+				byte[] bkData = new byte[dataLength];
+				for(int c=0; c<dataLength; c++)
 					bkData[c] = packet[i++];
 
 				mPacked.Data = ModemPacket.MessageFactory(mPacked.Function, bkData);
