@@ -42,7 +42,7 @@ namespace org.pelravio.brividex.watchComm.impl.micropoint
         public override byte[] GetData()
         {
             // Layout: byte 0 is Rate, byte 1 is InOut.
-            byte[] data = new byte[2];
+            byte[] data = new byte[MICROPOINT_PROGRAM_LOTTERY_SAMPLE_RATE_MESSAGE_SIZE];
             data[0] = Rate;
             data[1] = InOut;
             
