@@ -21,7 +21,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
         internal PrintPointMRPRecordsResponse(byte[] data)
         {
             byte[] dataBuffer = new byte[5];
-            byte[] dataBufferHash;
+            byte[] fieldBuffer;
             byte[] clockBuffer;
             uint temp;
             int quantity;
@@ -53,8 +53,8 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                         temp = Util.BCDtoInt32(new byte[1] { data[index++] });
                         month = int.Parse(temp.ToString());
                         index++;
-                        dataBufferHash = new byte[2] { data[index--], data[index++] };
-                        temp = Util.BCDtoInt32(dataBufferHash);
+                        fieldBuffer = new byte[2] { data[index--], data[index++] };
+                        temp = Util.BCDtoInt32(fieldBuffer);
                         year = int.Parse(temp.ToString());
                         index++;
                         temp = Util.BCDtoInt32(new byte[1] { data[index++] });
@@ -63,23 +63,23 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                         minutes = int.Parse(temp.ToString());
                         changeCompanyIdentification.RecordingDateTime = new DateTime(year, month, day, hour, minutes, 0);
                         changeCompanyIdentification.EmployerType = (EmployeerType)Util.BCDtoInt32(new byte[1] { data[index++] });
-                        dataBufferHash = new byte[7];
-                        dataBufferHash[6] = data[index++];
-                        dataBufferHash[5] = data[index++];
-                        dataBufferHash[4] = data[index++];
-                        dataBufferHash[3] = data[index++];
-                        dataBufferHash[2] = data[index++];
-                        dataBufferHash[1] = data[index++];
-                        dataBufferHash[0] = data[index++];
-                        changeCompanyIdentification.Cpf_cnpj = Util.BCDtoInt64(dataBufferHash).ToString();
-                        dataBufferHash = new byte[6];
-                        dataBufferHash[5] = data[index++];
-                        dataBufferHash[4] = data[index++];
-                        dataBufferHash[3] = data[index++];
-                        dataBufferHash[2] = data[index++];
-                        dataBufferHash[1] = data[index++];
-                        dataBufferHash[0] = data[index++];
-                        changeCompanyIdentification.Cei = Util.BCDtoInt64(dataBufferHash).ToString().PadLeft(12, Char.Parse("0"));
+                        fieldBuffer = new byte[7];
+                        fieldBuffer[6] = data[index++];
+                        fieldBuffer[5] = data[index++];
+                        fieldBuffer[4] = data[index++];
+                        fieldBuffer[3] = data[index++];
+                        fieldBuffer[2] = data[index++];
+                        fieldBuffer[1] = data[index++];
+                        fieldBuffer[0] = data[index++];
+                        changeCompanyIdentification.Cpf_cnpj = Util.BCDtoInt64(fieldBuffer).ToString();
+                        fieldBuffer = new byte[6];
+                        fieldBuffer[5] = data[index++];
+                        fieldBuffer[4] = data[index++];
+                        fieldBuffer[3] = data[index++];
+                        fieldBuffer[2] = data[index++];
+                        fieldBuffer[1] = data[index++];
+                        fieldBuffer[0] = data[index++];
+                        changeCompanyIdentification.Cei = Util.BCDtoInt64(fieldBuffer).ToString().PadLeft(12, Char.Parse("0"));
                         for (int i = 0; i < 150; i++)
                         {
                             changeCompanyIdentification.Name += Encoding.Default.GetChars(new byte[1] { data[index++] })[0];
@@ -98,8 +98,8 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                         temp = Util.BCDtoInt32(new byte[1] { data[index++] });
                         month = int.Parse(temp.ToString());
                         index++;
-                        dataBufferHash = new byte[2] { data[index--], data[index++] };
-                        temp = Util.BCDtoInt32(dataBufferHash);
+                        fieldBuffer = new byte[2] { data[index--], data[index++] };
+                        temp = Util.BCDtoInt32(fieldBuffer);
                         year = int.Parse(temp.ToString());
                         index++;
                         temp = Util.BCDtoInt32(new byte[1] { data[index++] });
@@ -120,14 +120,14 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                             changeEmployee.ChangeEmployeeType = ChangeEmployeeType.Exclusion;
                         }
                         index++;
-                        dataBufferHash = new byte[6];
-                        dataBufferHash[5] = data[index++];
-                        dataBufferHash[4] = data[index++];
-                        dataBufferHash[3] = data[index++];
-                        dataBufferHash[2] = data[index++];
-                        dataBufferHash[1] = data[index++];
-                        dataBufferHash[0] = data[index++];
-                        changeEmployee.Pis = Util.BCDtoInt64(dataBufferHash).ToString().PadLeft(12, Char.Parse("0"));
+                        fieldBuffer = new byte[6];
+                        fieldBuffer[5] = data[index++];
+                        fieldBuffer[4] = data[index++];
+                        fieldBuffer[3] = data[index++];
+                        fieldBuffer[2] = data[index++];
+                        fieldBuffer[1] = data[index++];
+                        fieldBuffer[0] = data[index++];
+                        changeEmployee.Pis = Util.BCDtoInt64(fieldBuffer).ToString().PadLeft(12, Char.Parse("0"));
                         for (int i = 0; i < 52; i++)
                         {
                             changeEmployee.Name += Encoding.Default.GetChars(new byte[1] { data[index++] })[0];
@@ -142,8 +142,8 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                         temp = Util.BCDtoInt32(new byte[1] { data[index++] });
                         month = int.Parse(temp.ToString());
                         index++;
-                        dataBufferHash = new byte[2] { data[index--], data[index++] };
-                        temp = Util.BCDtoInt32(dataBufferHash);
+                        fieldBuffer = new byte[2] { data[index--], data[index++] };
+                        temp = Util.BCDtoInt32(fieldBuffer);
                         year = int.Parse(temp.ToString());
                         index++;
                         temp = Util.BCDtoInt32(new byte[1] { data[index++] });
@@ -151,14 +151,14 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                         temp = Util.BCDtoInt32(new byte[1] { data[index++] });
                         minutes = int.Parse(temp.ToString());
                         registrationMarkingPoint.DateTimeMarkingPoint = new DateTime(year, month, day, hour, minutes, 0);
-                        dataBufferHash = new byte[6];
-                        dataBufferHash[5] = data[index++];
-                        dataBufferHash[4] = data[index++];
-                        dataBufferHash[3] = data[index++];
-                        dataBufferHash[2] = data[index++];
-                        dataBufferHash[1] = data[index++];
-                        dataBufferHash[0] = data[index++];
-                        registrationMarkingPoint.Pis = Util.BCDtoInt64(dataBufferHash).ToString().PadLeft(12, Char.Parse("0"));
+                        fieldBuffer = new byte[6];
+                        fieldBuffer[5] = data[index++];
+                        fieldBuffer[4] = data[index++];
+                        fieldBuffer[3] = data[index++];
+                        fieldBuffer[2] = data[index++];
+                        fieldBuffer[1] = data[index++];
+                        fieldBuffer[0] = data[index++];
+                        registrationMarkingPoint.Pis = Util.BCDtoInt64(fieldBuffer).ToString().PadLeft(12, Char.Parse("0"));
                         _mrpRecords.Add(registrationMarkingPoint);
                         break;
                     case EPrintPointMRPRecordType.SettingRealTimeClock:
