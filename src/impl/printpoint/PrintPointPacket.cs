@@ -541,12 +541,12 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
             // without a payload.
             if (length > 0)
             {
-                byte[] lastMessage = new byte[length];
+                byte[] payload = new byte[length];
                 for (int i = 0; i < length; i++)
                 {
-                    lastMessage[i] = packet[pos++];
+                    payload[i] = packet[pos++];
                 }
-                msg.Data = MessageFactory(msg.Function, lastMessage);
+                msg.Data = MessageFactory(msg.Function, payload);
             }
 
             // The received checksum is stored as read and is not compared with a recomputed value
@@ -571,7 +571,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
             binaryPacket[pos++] = START_ID;
             binaryPacket[pos++] = PROTOCOL_TYPE;
             binaryPacket[pos++] = GetFunction();
-            binaryPacket[pos++] = (byte)timeStamp;
+            binaryPacket[pos++] = timeStamp;
 
             int length = GetDataSize();
             // High byte first, matching what PacketFactory expects when reading.
