@@ -60,13 +60,13 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
 
             byte[] data = new byte[GetSize()];
             byte[] convert;
-            string iSoCode = "90";  
+            string prefix = "90";  
             int cont = 0;
 
             // The "90" prefix is put before the zero-padded serial so the parsed number keeps its
             // leading zeros as BCD digits; the bytes of the BCD array are then copied in reverse
             // order.
-            convert = Util.Int64ToBCD(long.Parse(iSoCode + _plateSerialNumber.ToString().PadLeft(11, char.Parse(@"0"))));
+            convert = Util.Int64ToBCD(long.Parse(prefix + _plateSerialNumber.ToString().PadLeft(11, char.Parse(@"0"))));
              data[cont++] = convert[5];
              data[cont++] = convert[4];
              data[cont++] = convert[3];
@@ -76,14 +76,14 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
 				
              // The MRP serial is padded to 6 digits, so with the prefix 8 digits fill the 4 BCD
              // bytes, and only the low three bytes are sent.
-             convert = Util.Int64ToBCD(long.Parse(iSoCode + _mrpSerialNumber.ToString().PadLeft(6, char.Parse(@"0"))));
+             convert = Util.Int64ToBCD(long.Parse(prefix + _mrpSerialNumber.ToString().PadLeft(6, char.Parse(@"0"))));
              data[cont++] = convert[2];
              data[cont++] = convert[1];
              data[cont++] = convert[0];
 			
              // The seal number is padded to 8 digits; with the prefix that is 10 digits, and the
              // four lowest BCD bytes are copied in reverse order.
-             convert = Util.Int64ToBCD(long.Parse(iSoCode + _mrpSealNumber.ToString().PadLeft(8, char.Parse(@"0"))));
+             convert = Util.Int64ToBCD(long.Parse(prefix + _mrpSealNumber.ToString().PadLeft(8, char.Parse(@"0"))));
              data[cont++] = convert[3];
              data[cont++] = convert[2];
              data[cont++] = convert[1];
