@@ -47,10 +47,10 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
             byte[] data = new byte[GetSize()];
             byte[] password;
 
-            string version = "99";
+            string prefix = "99";
             // The password is padded on the left to six digits and cut to six, then prefixed with
             // "99". Example: "123" becomes 99000123, whose BCD low bytes hold 000123.
-            password = Util.Int64ToBCD(long.Parse(version + _password.PadLeft(6, '0').Substring(0, 6)));
+            password = Util.Int64ToBCD(long.Parse(prefix + _password.PadLeft(6, '0').Substring(0, 6)));
 
             // Writes the three lowest BCD bytes in reverse order, so the "99" prefix byte is left
             // out of the message.
