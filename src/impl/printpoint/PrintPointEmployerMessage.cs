@@ -117,7 +117,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
         {
             byte[] data = new byte[GetSize()];
             byte[] auxBytes;
-            string divider = "99";
+            string prefix = "99";
             string text;
             int index = 0;
 
@@ -125,13 +125,13 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
 
             // The "99" prefix keeps the leading zeros; its byte (the last of the least
             // significant first array) is not sent.
-            auxBytes = Util.Int64ToBCD(long.Parse(divider + _cpf_cnpj.PadLeft(14, char.Parse("0")).Substring(0, 14)));
+            auxBytes = Util.Int64ToBCD(long.Parse(prefix + _cpf_cnpj.PadLeft(14, char.Parse("0")).Substring(0, 14)));
             for (int i = CPF_CNPJ_SIZE - 1; i >= 0; i--)
             {
                 data[index++] = auxBytes[i];
             }
 
-            auxBytes = Util.Int64ToBCD(long.Parse(divider + _cei.PadLeft(12, char.Parse("0")).Substring(0, 12)));
+            auxBytes = Util.Int64ToBCD(long.Parse(prefix + _cei.PadLeft(12, char.Parse("0")).Substring(0, 12)));
             for (int i = CEI_SIZE - 1; i >= 0; i--)
             {
                 data[index++] = auxBytes[i];

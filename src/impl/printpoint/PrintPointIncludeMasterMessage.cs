@@ -48,13 +48,13 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
         {
             byte[] data = new byte[GetSize()];
             byte[] auxBytes;
-            string divider = "99";
+            string prefix = "99";
             byte permission = 0;
             int index = 0;
             Master master = _masterQueue.Peek();
 
             // Each "99" prefix keeps the leading zeros; its byte is skipped after the reverse.
-            auxBytes = Util.Int64ToBCD(long.Parse(divider + master.Pis));
+            auxBytes = Util.Int64ToBCD(long.Parse(prefix + master.Pis));
             Array.Reverse(auxBytes);
             for (int i = 1; i <= PIS_SIZE; i++)
             {
@@ -64,7 +64,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
             // Twenty digits exceed an Int64, so the card goes in two halves of ten digits.
             for (int half = 0; half < 2; half++)
             {
-                auxBytes = Util.Int64ToBCD(long.Parse(divider + master.Card.Substring(half * 10, 10)));
+                auxBytes = Util.Int64ToBCD(long.Parse(prefix + master.Card.Substring(half * 10, 10)));
                 Array.Reverse(auxBytes);
                 for (int i = 1; i <= CARD_SIZE / 2; i++)
                 {
@@ -72,7 +72,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                 }
             }
 
-            auxBytes = Util.Int64ToBCD(long.Parse(divider + master.Password));
+            auxBytes = Util.Int64ToBCD(long.Parse(prefix + master.Password));
             data[index++] = auxBytes[2];
             data[index++] = auxBytes[1];
             data[index++] = auxBytes[0];

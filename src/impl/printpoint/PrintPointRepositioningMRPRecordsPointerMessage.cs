@@ -58,7 +58,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
             byte[] data = new byte[0],
                    auxBytes;
 
-            string divider;
+            string prefix;
 
             if (_repositioningMRPRecordsPointerType == RepositioningMRPRecordsPointerType.Total)
             {
@@ -78,7 +78,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
             }
             else if (_repositioningMRPRecordsPointerType == RepositioningMRPRecordsPointerType.NSR)
             {
-                divider = "99";
+                prefix = "99";
                 auxBytes = new byte[NSR_SIZE];
 
                 data = new byte[NSR_SIZE];
@@ -88,7 +88,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                 // "99" plus the 10-digit NSR forms 12 digits; bytes 4..0 carry the 10 NSR digits
                 // with the most significant byte first, e.g. NSR 1234567890 sends 0x12 0x34 0x56
                 // 0x78 0x90.
-                auxBytes = Util.Int64ToBCD(long.Parse(divider + _nsr));
+                auxBytes = Util.Int64ToBCD(long.Parse(prefix + _nsr));
 
                 data[1] = auxBytes[4];
                 data[2] = auxBytes[3];

@@ -47,19 +47,19 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
             byte[] data = new byte[GetSize()];
             byte[] auxBytes;
 
-            string divider = "99";
+            string prefix = "99";
             auxBytes = new byte[3];
             // The "99" prefix keeps leading zeros in the BCD value; bytes 1 and 0 are taken, i.e.
             // the low 4 digits in reverse byte order. Block 12 gives "99000012" and sends 0x12
             // then 0x00.
-            auxBytes = Util.Int64ToBCD(long.Parse(divider + _blockNumber.ToString().PadLeft(6, char.Parse("0")))); 
+            auxBytes = Util.Int64ToBCD(long.Parse(prefix + _blockNumber.ToString().PadLeft(6, char.Parse("0")))); 
             data[counter++] = auxBytes[1];
             data[counter++] = auxBytes[0];
 
             auxBytes = new byte[3];
             // Same encoding for the length: a 300-byte block gives "9900000300", sending 0x00 then
             // 0x03. Numbers above 9999 lose their upper digits.
-            auxBytes = Util.Int64ToBCD(long.Parse(divider + _block.Length.ToString().PadLeft(8, char.Parse("0"))));
+            auxBytes = Util.Int64ToBCD(long.Parse(prefix + _block.Length.ToString().PadLeft(8, char.Parse("0"))));
             data[counter++] = auxBytes[1];
             data[counter++] = auxBytes[0];
 
