@@ -103,14 +103,14 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
             byte[] field = new byte[5];
             // The "99" prefix keeps leading zero digits in the number, so the BCD conversion gives
             // a fixed width that the byte picks below rely on.
-            string aux = "99";
+            string prefix = "99";
 
             //Concatenando a propriedade FirmwareVersion
             field = new byte[5];
             // Ten decimal digits pack into five BCD bytes. Only field[3] down to field[0] are
             // copied, so the "99" byte is dropped and eight digits are sent. Example: version 1234
             // becomes 9900001234, and bytes 00 00 12 34 are written.
-            field = Util.Int64ToBCD(Int64.Parse(aux + FirmwareVersion.ToString().PadLeft(8, char.Parse("0"))));
+            field = Util.Int64ToBCD(Int64.Parse(prefix + FirmwareVersion.ToString().PadLeft(8, char.Parse("0"))));
             // The bytes are copied from the highest index down, which suggests Int64ToBCD returns
             // the least significant pair at index 0. The copy reverses that into the order the
             // terminal reads.
@@ -123,7 +123,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
             field = new byte[5];
             // A size with more than eight digits shifts its high digits into the dropped byte, so
             // the value sent is the size modulo 100000000.
-            field = Util.Int64ToBCD(Int64.Parse(aux + FileSize.ToString().PadLeft(8, char.Parse("0"))));
+            field = Util.Int64ToBCD(Int64.Parse(prefix + FileSize.ToString().PadLeft(8, char.Parse("0"))));
             data[position++] = field[3];
             data[position++] = field[2];
             data[position++] = field[1];
@@ -134,7 +134,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
             // Eight digits give four BCD bytes, and only the low two are sent. The block count
             // must therefore fit in four decimal digits, since a six-digit pad leaves two digits
             // in the dropped byte.
-            field = Util.Int64ToBCD(Int64.Parse(aux + BlocksQuantity.ToString().PadLeft(6, char.Parse("0"))));
+            field = Util.Int64ToBCD(Int64.Parse(prefix + BlocksQuantity.ToString().PadLeft(6, char.Parse("0"))));
             data[position++] = field[1];
             data[position++] = field[0];
 
@@ -142,7 +142,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
             field = new byte[3];
             // BlockSize above 9999 loses its high digits, just as BlocksQuantity does. Example:
             // 512 is sent as 05 12.
-            field = Util.Int64ToBCD(Int64.Parse(aux + BlockSize.ToString().PadLeft(6, char.Parse("0"))));
+            field = Util.Int64ToBCD(Int64.Parse(prefix + BlockSize.ToString().PadLeft(6, char.Parse("0"))));
             data[position++] = field[1];
             data[position++] = field[0];
 
