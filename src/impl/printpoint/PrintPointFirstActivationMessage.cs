@@ -51,16 +51,16 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
 			int dataIndex = 0;
 
 			string PRINTPOINT_ACTIVATION_PREFIX = "99";
-			string pph1 = "";
-			string pph2 = "";
+			string serialFirstPart = "";
+			string serialSecondPart = "";
 			// The serial number is padded to 17 digits and split into its first nine and last
 			// eight digits.
-			string pps = this._serialNumber.PadLeft(17, char.Parse("0"));
-			string ppps1 = "";
+			string serialDigits = this._serialNumber.PadLeft(17, char.Parse("0"));
+			string passwordDigits = "";
 
 			// "99", "0" and nine digits make 12 decimal digits, filling the five BCD bytes sent.
-			pph1 = PRINTPOINT_ACTIVATION_PREFIX + "0" + pps.Substring(0, 9).PadLeft(9, char.Parse("0"));
-			tempData = Util.Int64ToBCD(Int64.Parse(pph1));
+			serialFirstPart = PRINTPOINT_ACTIVATION_PREFIX + "0" + serialDigits.Substring(0, 9).PadLeft(9, char.Parse("0"));
+			tempData = Util.Int64ToBCD(Int64.Parse(serialFirstPart));
 
 			data[dataIndex++] = tempData[4];
 			data[dataIndex++] = tempData[3];
@@ -70,8 +70,8 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
 
 			// "99" and the last eight digits padded to nine make 11 digits; only four BCD bytes
 			// are sent, so the leading digit is dropped.
-			pph2 = PRINTPOINT_ACTIVATION_PREFIX + pps.Substring(9, 8).PadLeft(9, char.Parse("0"));
-			tempData = Util.Int64ToBCD(Int64.Parse(pph2));
+			serialSecondPart = PRINTPOINT_ACTIVATION_PREFIX + serialDigits.Substring(9, 8).PadLeft(9, char.Parse("0"));
+			tempData = Util.Int64ToBCD(Int64.Parse(serialSecondPart));
 
 			data[dataIndex++] = tempData[3];
 			data[dataIndex++] = tempData[2];
@@ -80,8 +80,8 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
 
 			// "99" and the six-digit password make eight digits, sent as three BCD bytes, so the
 			// leading byte is dropped.
-			ppps1 = PRINTPOINT_ACTIVATION_PREFIX + this._password.PadLeft(6, char.Parse("0")).Substring(0, 6);
-			tempData = Util.Int64ToBCD(Int64.Parse(ppps1));
+			passwordDigits = PRINTPOINT_ACTIVATION_PREFIX + this._password.PadLeft(6, char.Parse("0")).Substring(0, 6);
+			tempData = Util.Int64ToBCD(Int64.Parse(passwordDigits));
 
 			data[dataIndex++] = tempData[2];
 			data[dataIndex++] = tempData[1];
