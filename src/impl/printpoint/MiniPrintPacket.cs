@@ -776,17 +776,17 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
             ++i;
             // The size field is two bytes, so only data sizes up to 65535 are represented. Higher
             // bits are dropped by the byte casts.
-            int dtaSize = GetDataSize();
-            packetData[i] = (byte)(dtaSize >> 8);
+            int dataSize = GetDataSize();
+            packetData[i] = (byte)(dataSize >> 8);
             ++i;
-            packetData[i] = (byte)(dtaSize);
+            packetData[i] = (byte)(dataSize);
             ++i;
             // The number of bytes copied must equal GetDataSize(), or the fixed-size array is left
             // with gaps or overflows.
-            byte[] msgCntt = data.GetData();
-            if (msgCntt != null)
+            byte[] payload = data.GetData();
+            if (payload != null)
             {
-                foreach (byte b in msgCntt)
+                foreach (byte b in payload)
                 {
                     packetData[i] = b;
                     ++i;
