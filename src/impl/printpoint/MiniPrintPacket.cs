@@ -79,11 +79,9 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
         {
             // Builds an empty outgoing message of the given type. The caller fills its fields
             // before the packet is sent.
-            PrintPointPacket pkt;
             // Data is null because here the message is built for sending, not parsed.
             AbstractMessage msg = MessageFactory(type, null);
-            pkt = new PrintPointPacket(watchAddress, type, msg);
-            return pkt;
+            return new PrintPointPacket(watchAddress, type, msg);
         }
 
         /// <summary>
