@@ -64,11 +64,9 @@ namespace org.pelravio.brividex.watchComm.impl.modem
 		/// </summary>
 		public static ModemPacket PacketFactory(MessageType type, Byte watchAddress)
 		{
-			ModemPacket packet;
 			AbstractMessage msg;
 			msg = ModemPacket.MessageFactory(type, null);
-			packet = new ModemPacket(watchAddress, type, msg);
-			return packet;
+			return new ModemPacket(watchAddress, type, msg);
 		}
 		
 		public static AbstractMessage MessageFactory(MessageType type, Byte[] data)
