@@ -287,11 +287,11 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                         configurationsInBytes[position++] = Util.Int64ToBCD(0x01)[0];
                         // Field1 must be a boxed Byte, not an int, or the cast throws. Values
                         // above 99 keep only their low two BCD digits.
-                        configurationsInBytes[position++] = Util.Int64ToBCD((Int64)(Byte)configuration.Field1)[0];
+                        configurationsInBytes[position++] = Util.Int64ToBCD((Byte)configuration.Field1)[0];
                         break;
                     case EConfigurationType.SecurityLevelSagem:
                         configurationsInBytes[position++] = Util.Int64ToBCD(0x01)[0];
-                        configurationsInBytes[position++] = Util.Int64ToBCD((Int64)(Byte)configuration.Field1)[0];
+                        configurationsInBytes[position++] = Util.Int64ToBCD((Byte)configuration.Field1)[0];
                         break;
                     case EConfigurationType.EnergyPrinter:
                         configurationsInBytes[position++] = Util.Int64ToBCD(0x01)[0];
@@ -299,7 +299,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                         break;
                     case EConfigurationType.LenghtBobbin:
                         configurationsInBytes[position++] = Util.Int64ToBCD(0x01)[0];
-                        configurationsInBytes[position++] = Util.Int64ToBCD((Int64)(Byte)configuration.Field1)[0];
+                        configurationsInBytes[position++] = Util.Int64ToBCD((Byte)configuration.Field1)[0];
                         break;
                     case EConfigurationType.PrinterCutType:
                         configurationsInBytes[position++] = Util.Int64ToBCD(0x01)[0];

@@ -83,7 +83,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                         break;
                     case ParcialConfigurationType.LenghtBobbin:
                         configurationsInBytes[position++] = Util.Int64ToBCD(0x01)[0];
-                        configurationsInBytes[position++] = Util.Int64ToBCD((Int64)(Byte)configuration.Field1)[0];
+                        configurationsInBytes[position++] = Util.Int64ToBCD((Byte)configuration.Field1)[0];
                         break;
                     #endregion
                 }
