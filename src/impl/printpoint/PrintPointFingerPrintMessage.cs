@@ -154,14 +154,14 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
             else
             {
                 baseLength++;
-                tempDataBuffer = new byte[(int)data[baseLength] + 1];
+                tempDataBuffer = new byte[data[baseLength] + 1];
                 System.Array.Copy(data, baseLength, tempDataBuffer, 0, tempDataBuffer.Length);
                 _fingerPrint = Util.BCDToData(tempDataBuffer);
 
                 baseLength += data[baseLength];
                 baseLength++;
                 baseLength++;
-                tempDataBuffer = new byte[(int)data[baseLength] + 1];
+                tempDataBuffer = new byte[data[baseLength] + 1];
                 System.Array.Copy(data, baseLength, tempDataBuffer, 0, tempDataBuffer.Length);
                 _fingerPrint += Util.BCDToData(tempDataBuffer);
             }
