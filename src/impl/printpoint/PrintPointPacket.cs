@@ -516,7 +516,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
         /// </summary>
         public static PrintPointPacket PacketFactory(byte[] packet)
         {
-            PrintPointPacket msg = new PrintPointPacket();
+            PrintPointPacket pkt = new PrintPointPacket();
             if (packet == null || packet.Length < PRINTPOINT_PACKET_SIZE)
             {
                 throw new ArgumentException("Packet is too short.");
@@ -525,9 +525,9 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
             // Offset 2 skips the start marker and the protocol byte, and the protocol byte is not
             // checked. The address is not carried in the frame, so it is reset to 0.
             int pos = 2;
-            msg.watchAddress = 0;
-            msg.Function = SpecificToGenericMessageType((PrintPointMessageType)packet[pos++]);
-            msg.timeStamp = packet[pos++];
+            pkt.watchAddress = 0;
+            pkt.Function = SpecificToGenericMessageType((PrintPointMessageType)packet[pos++]);
+            pkt.timeStamp = packet[pos++];
             // The length is big-endian: bytes 0x01 0x02 give 258.
             int length = (packet[pos++] << 8) + packet[pos++];
 
@@ -546,13 +546,13 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                 {
                     payload[i] = packet[pos++];
                 }
-                msg.Data = MessageFactory(msg.Function, payload);
+                pkt.Data = MessageFactory(pkt.Function, payload);
             }
 
             // The received checksum is stored as read and is not compared with a recomputed value
             // here.
-            msg.checkSum = packet[pos++];
-            return msg;
+            pkt.checkSum = packet[pos++];
+            return pkt;
         }
 
         /// <summary>
