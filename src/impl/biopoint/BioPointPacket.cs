@@ -345,15 +345,15 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
             }
             packet = RemoveScapes(packet);
 
-            BioPointPacket msg = new BioPointPacket();
+            BioPointPacket pkt = new BioPointPacket();
             int pos = 1;
-            msg.watchAddress = (packet[pos++] << 8) + packet[pos++];
-            msg.Function = SpecificToGenericMessageType((BioPointMessageType)packet[pos++]);
-            msg.timeStamp = packet[pos++];
+            pkt.watchAddress = (packet[pos++] << 8) + packet[pos++];
+            pkt.Function = SpecificToGenericMessageType((BioPointMessageType)packet[pos++]);
+            pkt.timeStamp = packet[pos++];
             int length = (packet[pos++] << 8) + packet[pos++];
-            msg.data = ReadPayload(packet, pos, length, msg.Function, MessageFactory);
-            msg.checkSum = packet[pos + length];
-            return msg;
+            pkt.data = ReadPayload(packet, pos, length, pkt.Function, MessageFactory);
+            pkt.checkSum = packet[pos + length];
+            return pkt;
         }
 
         /// <summary>

@@ -300,15 +300,15 @@ namespace org.pelravio.brividex.watchComm.impl.micropoint
             }
             packet = BioPointPacket.RemoveScapes(packet);
 
-            MicroPointPacket msg = new MicroPointPacket();
+            MicroPointPacket pkt = new MicroPointPacket();
             int pos = 1;
-            msg.watchAddress = packet[pos++];
-            msg.Function = SpecificToGenericMessageType((MicroPointMessageType)packet[pos++]);
-            msg.timeStamp = packet[pos++];
+            pkt.watchAddress = packet[pos++];
+            pkt.Function = SpecificToGenericMessageType((MicroPointMessageType)packet[pos++]);
+            pkt.timeStamp = packet[pos++];
             int length = (packet[pos++] << 8) + packet[pos++];
-            msg.data = BioPointPacket.ReadPayload(packet, pos, length, msg.Function, MessageFactory);
-            msg.checkSum = packet[pos + length];
-            return msg;
+            pkt.data = BioPointPacket.ReadPayload(packet, pos, length, pkt.Function, MessageFactory);
+            pkt.checkSum = packet[pos + length];
+            return pkt;
         }
 
         /// <summary>

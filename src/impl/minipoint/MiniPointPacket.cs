@@ -175,15 +175,15 @@ namespace org.pelravio.brividex.watchComm.impl.minipoint
             }
             packet = BioPointPacket.RemoveScapes(packet);
 
-            MiniPointPacket msg = new MiniPointPacket();
+            MiniPointPacket pkt = new MiniPointPacket();
             int pos = 1;
-            msg.watchAddress = packet[pos++];
-            msg.Function = SpecificToGenericMessageType((MiniPointMessageType)packet[pos++]);
-            msg.timeStamp = packet[pos++];
+            pkt.watchAddress = packet[pos++];
+            pkt.Function = SpecificToGenericMessageType((MiniPointMessageType)packet[pos++]);
+            pkt.timeStamp = packet[pos++];
             int length = (packet[pos++] << 8) + packet[pos++];
-            msg.data = BioPointPacket.ReadPayload(packet, pos, length, msg.Function, MessageFactory);
-            msg.checkSum = packet[pos + length];
-            return msg;
+            pkt.data = BioPointPacket.ReadPayload(packet, pos, length, pkt.Function, MessageFactory);
+            pkt.checkSum = packet[pos + length];
+            return pkt;
         }
 
         /// <summary>
