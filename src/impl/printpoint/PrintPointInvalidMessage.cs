@@ -14,8 +14,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
             // The first byte is the device's invalid-message code, cast straight to the enum
             // without range checking.
             InvalidMessageType invalidType = (InvalidMessageType)int.Parse(data[0].ToString());
-            InvalidMessageException exception = new InvalidMessageException(invalidType);
-            throw exception;
+            throw new InvalidMessageException(invalidType);
         }
 
         /// <summary>
